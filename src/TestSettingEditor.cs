@@ -1,0 +1,130 @@
+using CordonelPreadjustmentUi;
+using Newtonsoft.Json;
+using System;
+using System.Collections.Generic;
+using System.Windows.Forms;
+using Xylem.Common.CommonCore.Configuration;
+using Xylem.Common.Logic.ProductionOrderCore;
+using Xylem.Common.Logic.SoftwareAccessHelper;
+using Xylem.Common.Utils.Logging;
+using PelmeZa.DataPackage;
+using PelmeZa.Enums;
+
+namespace PelmeZa
+{
+    public partial class TestSettingEditor : UserControl
+    {
+        public TestSettingEditor()
+        {
+            InitializeComponent();
+        }
+        #region mybase
+
+        private void TestSettingEditor_Load(object sender, EventArgs e)
+        {
+        }
+        public ITstCont getMainSettingContainer()
+        {
+            // Returns null until SetContainer has accepted a TestSetupContainer.
+            return (ITstCont)mainSettingContainer;
+        }
+
+        public void SetContainer(ITstCont tstCont)
+        {
+            // Containers of any other type are ignored: the current container and all controls
+            // stay unchanged.
+            TestSetupContainer container = tstCont.GetContainer() as TestSetupContainer;
+            if (container != null)
+            {
+                mainSettingContainer = container;
+                showContainer();
+            }
+        }
+
+        /// <summary>
+        /// Requires mainSettingContainer to be set and the service to reply; it is only called from
+        /// SetContainer after a non-null container was stored.
+        /// </summary>
+        private void showContainer()
+        {
+            //Main
+
+            cbProductionMode.Checked = mainSettingContainer.ProductionMode;
+            cbMainAllChanelsRequired.Checked = mainSettingContainer.AllChanelsRequired;
+            cbMainWatingForDecision.Checked = mainSettingContainer.WatingForDecision;
+            lblTestRunNr.Text = mainSettingContainer.TestRunNumber.ToString();
+            // NumericUpDown throws ArgumentOutOfRangeException when the value lies outside Minimum
+            // and Maximum, so the stored delay must be between 1 and 200.
+            nudMainDelayInSBeforStart.Value = mainSettingContainer.DelayInSBeforStart;
+
+            // The list is cleared and refilled on every call so that repeated SetContainer calls
+            // do not duplicate entries.
+            cbMetersize.Items.Clear();
+            foreach (OrderData.MeterSize c in Enum.GetValues(typeof(OrderData.MeterSize)))
+                cbMetersize.Items.Add(c);
+            OrderData.MeterSize metersize = OrderData.MeterSize.LND_2_5;
+            OrderData.MeterSize x = mainSettingContainer.MeterSize;
+            metersize = mainSettingContainer.MeterSize;
+            // The items must be filled before this assignment; SelectedItem only selects a value
+            // equal to one already in Items.
+            cbMetersize.SelectedItem = metersize;
+            cbTempSource.Items.Clear();
+            foreach (TempSouceType c in Enum.GetValues(typeof(TempSouceType)))
+                cbTempSource.Items.Add(c);
+            TempSouceType tempSouce = TempSouceType.ManualInput;
+            TempSouceType x2 = mainSettingContainer.TempSouce;
+            tempSouce = mainSettingContainer.TempSouce;
+            // Like the meter size, this selects an entry only after the list holds every
+            // TempSouceType value.
+            cbTempSource.SelectedItem = tempSouce;
+            //Preadjustment
+
+            mainSettingContainer.PreAdjustmentSettingsContainer = new PreAdjustmentSettingsContainer(3, null, "de-DE", null, OrderData.MeterSize.LND_2_5, 35d, 15d, 1d, 6, 0.5, true, true, 12, 32, 7, 5, 35, 6, true, 650, 200, 300, 60, 9000, 2, 3, 10);
+
+            // The enum's GetHashCode returns its underlying integer, so the service receives the
+            // numeric meter size, not its name.
+            var requestUrlPreAdjustmentJusttage = $"{ServiceUrls.GenesisFinalCheckServiceUrl()}GetMetersizeProgrammingData?MeterSize={metersize.GetHashCode()}";
+            var tmpPreAdjustmentJusttage = LocalWebRequest.GetRequest(
+                requestUrlPreAdjustmentJusttage, timeout: 2000, customHeader: null, false);
+            // The service reply is read as register name to unsigned value pairs, one grid row
+            // each.
+            var settingsJusttage = JsonConvert.DeserializeObject<Dictionary<string, uint>>(tmpPreAdjustmentJusttage);
+            foreach (KeyValuePair<string, uint> setting in settingsJusttage)
+            {
+                dataGridView2.Rows.Add(setting.Key, setting.Value);
+            }
+
+            // Each NumericUpDown below throws if its assigned value lies outside the range set in
+            // the designer.
+            nUD_Settings_AmplitudeActivityCheckInterval.Value = mainSettingContainer.PreAdjustmentSettingsContainer.AmpTestActivityCheckInverval;
+            nUD_PercentageStop.Value = mainSettingContainer.PreAdjustmentSettingsContainer.AmpTestPercentageStop;
+            nUD_PercentageStart.Value = mainSettingContainer.PreAdjustmentSettingsContainer.AmpTestPercentageStart;
+            nUD_Settings_AmplitudeTestMinDistance.Value = mainSettingContainer.PreAdjustmentSettingsContainer.AmpTestAmpTestDistance;
+            nUD_Settings_AmplitudeTestLowerLimit.Value = mainSettingContainer.PreAdjustmentSettingsContainer.OffsetTestLowerVoltageLimitMV;
+            nUD_Settings_AmplitudeTestUpperLimit.Value = mainSettingContainer.PreAdjustmentSettingsContainer.AmpTestActivityCheckInverval;
+            nUD_Settings_Samplerate.Value = mainSettingContainer.PreAdjustmentSettingsContainer.AmpTestActivityCheckInverval;
+            nUD_Settings_Preparation_StabiTime.Value = mainSettingContainer.PreAdjustmentSettingsContainer.AmpTestActivityCheckInverval;
+            nUD_Settings_ZeroflowOffsetTestActivityCheckInterval.Value = mainSettingContainer.PreAdjustmentSettingsContainer.AmpTestActivityCheckInverval;
+            nUD_Settings_ZeroflowOffsetTestNumberOfLines.Value = mainSettingContainer.PreAdjustmentSettingsContainer.AmpTestActivityCheckInverval;
+            nUD_Settings_ZeroflowOffsetTestSettlingTime.Value = mainSettingContainer.PreAdjustmentSettingsContainer.AmpTestActivityCheckInverval;
+            nUD_Settings_ZeroflowOffsetTestOffsetLimit.Value = mainSettingContainer.PreAdjustmentSettingsContainer.AmpTestActivityCheckInverval;
+            nUD_Settings_ZeroflowOffsetTestLowerLimit.Value = mainSettingContainer.PreAdjustmentSettingsContainer.AmpTestActivityCheckInverval;
+            nUD_Settings_ZeroflowOffsetTestUpperLimit.Value = mainSettingContainer.PreAdjustmentSettingsContainer.AmpTestActivityCheckInverval;
+            nUD_SettingsTempMonitorDeviation.Value = mainSettingContainer.PreAdjustmentSettingsContainer.AmpTestActivityCheckInverval;
+            nUD_SettingsTempMonitorLowerValue.Value = mainSettingContainer.PreAdjustmentSettingsContainer.AmpTestActivityCheckInverval;
+            nUD_SettingsTempMonitorUpperValue.Value = mainSettingContainer.PreAdjustmentSettingsContainer.AmpTestActivityCheckInverval;
+
+            #endregion mybase
+        }
+        #region Mainsettings
+
+        public DataPackage.TestSetupContainer mainSettingContainer { get; set; }
+
+        #endregion Mainsettings
+
+        #region PreadjustmentSettings
+        public CordonelPreadjustmentUi.PreAdjustmentSettingsContainer preAdjustmentSettings { get; set; }
+        #endregion PreadjustmentSettings
+
+    }
+}
