@@ -69,14 +69,14 @@ namespace PelmeZa
 			var meter = mb.GetMeter(Slot);
 
 			// Polls every 10 ms for up to 100 tries, so it waits about one second at most for the
-			// meter to reach FINISHED before giving up.
-			while ((meter.GetMeasurementState() != Consts.MeasurementStates.FINISHED) && (retry < 100))
+			// meter to reach Completed before giving up.
+			while ((meter.GetMeasurementState() != Jaltelio.Common.Metrology.Measurements.Consts.MeasurementStates.Completed) && (retry < 100))
 			{
 				Thread.Sleep(10);
 				retry++;
 			}
 
-			if (meter.GetMeasurementState() == Consts.MeasurementStates.FINISHED)
+			if (meter.GetMeasurementState() == Jaltelio.Common.Metrology.Measurements.Consts.MeasurementStates.Completed)
 			{
 				return meter.GetMainMeasurementResult(refVol, doubleRefTime).DutVolumeCm;
 			}

@@ -5,25 +5,24 @@ using System.Windows.Forms;
 using System.Threading.Tasks;
 using System.Linq;
 using System.Text;
-using Xylem.Common.Ui.CordonelPreadjustmentUi;
+using Jaltelio.Common.Ui.CordonelPreadjustmentUi;
 using CordonelPreadjustmentUi;
-using Xylem.Common.Hardware.WaterMeter.WaterMeterCore;
-using Xylem.Common.Hardware.WaterMeter.MagFlux.MagFluxCore;
-using Xylem.Common.Hardware.WaterMeter.Genesis.GenesisCore;
+using Jaltelio.Common.Hardware.WaterMeter.WaterMeterCore;
+using Jaltelio.Common.Hardware.WaterMeter.MagFlux.MagFluxCore;
+using Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisCore;
 using System.ComponentModel;
 using System.Runtime.InteropServices;
 using NLog;
-using Xylem.Common.Utils.Logging;
+using Jaltelio.Common.Utils.Logging;
 using PelmeZa.DataPackage;
-using Xylem.Common.Hardware.WaterMeter.DataPackages.MeasurementRecords;
+using Jaltelio.Common.Hardware.WaterMeter.DataPackages.MeasurementRecords;
 using PelmeZa.Enums;
-using Xylem.Common.Ui.CordonelPreadjustmentUi.Parameters;
-using Xylem.Common.Metrology.Measurements.Consts;
-using Xylem.Common.Metrology.Measurements;
+using Jaltelio.Common.Ui.CordonelPreadjustmentUi.Parameters;
+using Jaltelio.Common.Metrology.Measurements.Consts;
+using Jaltelio.Common.Metrology.Measurements;
 using Newtonsoft.Json;
-using Xylem.Common.Hardware.Interfaces.Ports.PortCore;
+using Jaltelio.Common.Hardware.Interfaces.Ports.PortCore;
 using System.IO;
-using Xylem.Common.Hardware.WaterMeter.MagFlux.MagFluxCore.Interfaces;
 
 namespace PelmeZa
 {

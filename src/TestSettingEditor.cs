@@ -3,10 +3,11 @@ using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using Xylem.Common.CommonCore.Configuration;
-using Xylem.Common.Logic.ProductionOrderCore;
-using Xylem.Common.Logic.SoftwareAccessHelper;
-using Xylem.Common.Utils.Logging;
+using Jaltelio.Common.CommonCore.Configuration;
+using Jaltelio.Common.Logic.ProductionOrderCore;
+using OrderData = Jaltelio.Common.Logic.ProductionOrderCore.OrderData;
+using Jaltelio.Common.Logic.SoftwareAccessHelper;
+using Jaltelio.Common.Utils.Logging;
 using PelmeZa.DataPackage;
 using PelmeZa.Enums;
 

@@ -232,7 +232,7 @@ namespace PelmeZa
             // beats MagFlux.
             if (MagFlux)
             {
-                testSetup.meterTestSettings[Slot-1].meterType = MeterTypes.MagsticFlux;
+                testSetup.meterTestSettings[Slot-1].meterType = MeterTypes.MagFlux;
             }
             if (Cordonel)
             {

@@ -1173,7 +1173,7 @@ namespace PelmeZa
                                 case MeterTypes.Genesis:
                                     meterToAdd = new GenesisMeter();
                                     break;
-                                case MeterTypes.Magflux:
+                                case MeterTypes.MagFlux:
                                     meterToAdd = new MagFluxMeter();
                                     break;
                                 case MeterTypes.eRegister:
@@ -1312,7 +1312,7 @@ namespace PelmeZa
                     {
                         SerialNr = serialNumber,
                         Slot = slot,
-                        meterType = MeterTypes.Magflux,
+                        meterType = MeterTypes.MagFlux,
                         Results = new List<FlowDeviations>()
                     };
 
@@ -1949,7 +1949,7 @@ namespace PelmeZa
                         }
                         // MagFlux meters have their own rule: Reverse for reverse-only, Both with
                         // FlowAdjustment, Forward otherwise.
-                        if (slotTestSettings.meterType == MeterTypes.Magflux)
+                        if (slotTestSettings.meterType == MeterTypes.MagFlux)
                         {
                             if (slotTestSettings.FlowTestingOnlyRevers) { dir = MeasurementDirection.Reverse; }
                             else if (slotTestSettings.FlowAdjustment) { dir = MeasurementDirection.Both; }

@@ -10,23 +10,22 @@ using System.Windows.Forms;
 
 using Newtonsoft.Json;
 
-using Xylem.Common.CommonCore.Configuration;
-using Xylem.Common.CommonCore.Consts;
+using Jaltelio.Common.CommonCore.Configuration;
+using Jaltelio.Common.CommonCore.Consts;
 
-using Xylem.Common.Hardware.Interfaces.Protocols.ProtocolCore.EventArguments;
+using Jaltelio.Common.Hardware.Interfaces.Protocols.ProtocolCore.EventArguments;
 
-using Xylem.Common.Hardware.WaterMeter.Genesis.DataPackages.EventArguments;
-using Xylem.Common.Hardware.WaterMeter.Genesis.DataPackages.MeasurementRecords;
-using Xylem.Common.Hardware.WaterMeter.Genesis.GenesisCore;
-using Xylem.Common.Hardware.WaterMeter.Genesis.GenesisCore.Consts;
-using Xylem.Common.Hardware.WaterMeter.Genesis.Registers;
-using Xylem.Common.Hardware.WaterMeter.WaterMeterCore;
+using Jaltelio.Common.Hardware.WaterMeter.Genesis.DataPackages.EventArguments;
+using Jaltelio.Common.Hardware.WaterMeter.Genesis.DataPackages.MeasurementRecords;
+using Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisCore;
+using Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisCore.Consts;
+using Jaltelio.Common.Hardware.WaterMeter.Genesis.Registers;
+using Jaltelio.Common.Hardware.WaterMeter.WaterMeterCore;
 
-using Xylem.Common.Logic.ProductionOrderCore.OrderData;
-using Xylem.Common.Logic.SoftwareAccessHelper;
+using Jaltelio.Common.Logic.ProductionOrderCore.OrderData;
+using Jaltelio.Common.Logic.SoftwareAccessHelper;
 
-using Xylem.Common.Metrology.Measurements;
-using Xylem.Common.Utils.LogNLog;
+using Jaltelio.Common.Metrology.Measurements;
 
 using PelmeZa.DataPackage;
 using PelmeZa.Enums;

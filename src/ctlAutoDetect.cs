@@ -57,6 +57,18 @@ namespace PelmeZa
       return slotSerialNumbers[num];
     }
 
+    public string GetErrorText(int Slot)
+    {
+      int num = getSlotIndex(Slot);
+      // Empty for an unknown slot, before any search, or when the last search recorded no error.
+      if (num == -1 || exs == null || exs.Length <= num || exs[num] == null)
+      {
+        return string.Empty;
+      }
+
+      return exs[num].Message;
+    }
+
     public void Init(int Slots)
     {
       _logger.Info(string.Format("Init {0} Slots", Slots));

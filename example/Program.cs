@@ -1,0 +1,54 @@
+// The bench software's part, in short: `BenchHost <job>` shows that job's control in a window,
+// makes the host's calls on it and prints what the host reads back. Runs on the stand-ins in stubs/.
+using System;
+using System.IO;
+using System.Windows.Forms;
+using BenchStandIn;
+using PelmeZa;
+using PelmeZa.DataPackage;
+
+static class Program
+{
+    [STAThread]
+    static int Main(string[] args)
+    {
+        Environment.CurrentDirectory = AppDomain.CurrentDomain.BaseDirectory;
+        var job = args.Length > 0 ? args[0] : "";
+        using (PlantServices.Start("PlantServices.json"))
+        {
+            switch (job)
+            {
+                case "testsetup": TestSetup(); return 0;
+                default:
+                    Console.WriteLine("usage: BenchHost testsetup");
+                    return 1;
+            }
+        }
+    }
+
+    /// <summary>The test setup as the host fills it: setup, two slots, then read back.</summary>
+    static TstContHlp FilledSetup()
+    {
+        ITstCont setup = new TstContHlp();
+        setup.SetTempSouceManually();
+        setup.SetMetersize(25);
+        setup.SetDelayInSBeforStart(1);
+        setup.SetAllChanelsRequired(true);
+        setup.SetProductionMode(true);
+        setup.SetTestRun(3);
+        setup.SetMeterTestSettings(1, "J23000101", true, 0.35, true, true, false, false, false, false);
+        setup.SetMeterTestSettings(2, "M23000106", false, 0, true, true, true, false, false, true);
+        return (TstContHlp)setup;
+    }
+
+    static void TestSetup()
+    {
+        ITstCont setup = FilledSetup();
+        Console.WriteLine($"meter size {setup.GetMetersize()}, delay {setup.GetDelayInSBeforStart()} s, all channels {setup.GetAllChanelsRequired()}, production {setup.GetProductionMode()}, manual temperature {setup.GetTempSouceManually()}");
+        for (int slot = 1; slot <= 3; slot++)
+        {
+            Console.WriteLine($"slot {slot}: serial '{setup.GetMeterSerialNr(slot)}', flow adjustment {setup.GetFlowAdjustment(slot)} to {setup.GetFlowAdjustmentTarget(slot)} %, pre-adjustment {setup.GetPreAdjustment(slot)}, flow testing {setup.GetFlowTesting(slot)}");
+        }
+        Console.WriteLine("container: " + setup.GetContainer());
+    }
+}
