@@ -1,7 +1,9 @@
 // The bench software's part, in short: `BenchHost <job>` shows that job's control in a window,
 // makes the host's calls on it and prints what the host reads back. Runs on the stand-ins in stubs/.
 using System;
-using System.IO;
+using System.Diagnostics;
+using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
 using BenchStandIn;
 using PelmeZa;
@@ -19,8 +21,9 @@ static class Program
             switch (job)
             {
                 case "testsetup": TestSetup(); return 0;
+                case "autodetect": AutoDetect(); return 0;
                 default:
-                    Console.WriteLine("usage: BenchHost testsetup");
+                    Console.WriteLine("usage: BenchHost testsetup|autodetect");
                     return 1;
             }
         }
@@ -50,5 +53,61 @@ static class Program
             Console.WriteLine($"slot {slot}: serial '{setup.GetMeterSerialNr(slot)}', flow adjustment {setup.GetFlowAdjustment(slot)} to {setup.GetFlowAdjustmentTarget(slot)} %, pre-adjustment {setup.GetPreAdjustment(slot)}, flow testing {setup.GetFlowTesting(slot)}");
         }
         Console.WriteLine("container: " + setup.GetContainer());
+    }
+
+    static Form Show(Control control, string title)
+    {
+        var form = new Form { Text = title, Width = 1000, Height = 700 };
+        control.Dock = DockStyle.Fill;
+        form.Controls.Add(control);
+        form.Show();
+        Application.DoEvents();
+        return form;
+    }
+
+    /// <summary>Pumps the window's messages until the condition holds (or 60 s pass).</summary>
+    static bool WaitFor(Func<bool> condition, int timeoutS = 60)
+    {
+        var watch = Stopwatch.StartNew();
+        while (!condition() && watch.Elapsed.TotalSeconds < timeoutS)
+        {
+            Application.DoEvents();
+            Thread.Sleep(20);
+        }
+        return condition();
+    }
+
+    /// <summary>Keeps the window up for BENCHHOST_HOLD seconds, e.g. for a screenshot.</summary>
+    static void Hold()
+    {
+        int.TryParse(Environment.GetEnvironmentVariable("BENCHHOST_HOLD"), out var seconds);
+        WaitFor(() => false, seconds);
+    }
+
+    static T Find<T>(Control parent, string name) where T : Control
+    {
+        return (T)parent.Controls.Find(name, true).Single();
+    }
+
+    static void AutoDetect()
+    {
+        var control = new ctlAutoDetect();
+        using (Show(control, "Auto-detect"))
+        {
+            ICtlAutoDetect host = control;
+            host.Init(3);
+            host.Start();
+            var take = Find<Button>(control, "btnTake");
+            WaitFor(() => take.Enabled);
+            Console.WriteLine($"search done, IsDone {host.IsDone()}; the operator presses {take.Text}");
+            take.PerformClick();
+            Console.WriteLine($"IsDone {host.IsDone()}");
+            for (int slot = 1; slot <= 3; slot++)
+            {
+                Console.WriteLine($"slot {slot}: serial '{host.GetSerialNumber(slot)}', error '{host.GetErrorText(slot)}'");
+            }
+            Hold();
+            host.Kill();
+        }
     }
 }
