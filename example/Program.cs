@@ -22,8 +22,9 @@ static class Program
             {
                 case "testsetup": TestSetup(); return 0;
                 case "autodetect": AutoDetect(); return 0;
+                case "ready": Ready(args.Skip(1).Select(int.Parse).DefaultIfEmpty(1).ToArray()); return 0;
                 default:
-                    Console.WriteLine("usage: BenchHost testsetup|autodetect");
+                    Console.WriteLine("usage: BenchHost testsetup|autodetect|ready [slot...]");
                     return 1;
             }
         }
@@ -108,6 +109,32 @@ static class Program
             }
             Hold();
             host.Kill();
+        }
+    }
+
+    static void Ready(int[] slots)
+    {
+        var panel = new FlowLayoutPanel { FlowDirection = FlowDirection.TopDown };
+        using (Show(panel, "Check one slot"))
+        {
+            var controls = slots.Select(slot =>
+            {
+                var control = new ctlCRdy();
+                control.Init(slot);
+                panel.Controls.Add(control);
+                return control;
+            }).ToList();
+            Application.DoEvents();
+            controls.ForEach(c => ((ICRdy)c).Start());
+            // a slot without a meter never finishes its detection: its login label turns red
+            WaitFor(() => controls.All(c => c.DetectIsDone), 20);
+            for (int i = 0; i < slots.Length; i++)
+            {
+                controls[i].GetAllInfos(out var pcbId, out var serial, out var preadjustment, out var warnings, out var lut);
+                var login = Find<Label>(controls[i], "lblLogin").BackColor;
+                Console.WriteLine($"slot {slots[i]}: PCB id '{pcbId}', serial '{serial}', pre-adjustment {preadjustment}, warnings {warnings}, LUT '{lut}', login label {login.Name}");
+            }
+            Hold();
         }
     }
 }

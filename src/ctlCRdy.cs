@@ -412,7 +412,7 @@ namespace PelmeZa
                             FlowTest = true;
                         }
 
-                        setMeterInfo(SerialNumber, FlowTest, Preadjustment);
+                        setMeterInfo(SerialNumber, Preadjustment, FlowTest);
                     }
 
                 }
@@ -440,8 +440,6 @@ namespace PelmeZa
                             new DefaultSettings();
                             meter.SetupFromConfigFile(this.meterSlot, false, true, true);
                             meterbatch.AddMeter(meter);
-                            // On a setup failure the state becomes Fatal. The next SetPcbId call
-                            // overwrites it, so the check below sees SetPcbId again.
                             changeCurrentSlotState(TaskState.SetPcbId);
                         }
                         catch (Exception)
@@ -450,7 +448,6 @@ namespace PelmeZa
                         }
                         isBusy = true;
 
-                        changeCurrentSlotState(TaskState.SetPcbId);
                         setMeterInfo("-", null, null);
                         if (CT.IsCancellationRequested)
                         {
@@ -559,7 +556,6 @@ namespace PelmeZa
                             }
                             isBusy = true;
 
-                            changeCurrentSlotState(TaskState.SetPcbId);
                             setMeterInfo("-", null, null);
                             if (CT.IsCancellationRequested)
                             {

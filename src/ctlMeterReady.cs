@@ -364,7 +364,7 @@ namespace PelmeZa
                         {
                             FlowTest = true;
                         }
-                        this.setMeterInfo(sernr, FlowTest, Preadjustment);
+                        this.setMeterInfo(sernr, Preadjustment, FlowTest);
                         return;
                     }
                 }
@@ -412,7 +412,6 @@ namespace PelmeZa
                     }
 
                     this.isBusy = true;
-                    this.changeCurrentSlotState(TaskState.SetPcbId);
                     this.setMeterInfo("-", null, null);
 
                     if (ctlCancellationToken.IsCancellationRequested) { return; }

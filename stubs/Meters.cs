@@ -418,6 +418,10 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisCore
 
         public string GetPcbId()
         {
+            if (Config == null)
+            {
+                throw new InvalidOperationException("Meter is not set up");
+            }
             return PcbId;
         }
 
