@@ -23,8 +23,9 @@ static class Program
                 case "testsetup": TestSetup(); return 0;
                 case "autodetect": AutoDetect(); return 0;
                 case "ready": Ready(args.Skip(1).Select(int.Parse).DefaultIfEmpty(1).ToArray()); return 0;
+                case "testbench": TestBench(); return 0;
                 default:
-                    Console.WriteLine("usage: BenchHost testsetup|autodetect|ready [slot...]");
+                    Console.WriteLine("usage: BenchHost testsetup|autodetect|ready [slot...]|testbench");
                     return 1;
             }
         }
@@ -135,6 +136,28 @@ static class Program
                 Console.WriteLine($"slot {slots[i]}: PCB id '{pcbId}', serial '{serial}', pre-adjustment {preadjustment}, warnings {warnings}, LUT '{lut}', login label {login.Name}");
             }
             Hold();
+        }
+    }
+
+    static void TestBench()
+    {
+        var control = new ctlTestBench();
+        using (Show(control, "Test bench"))
+        {
+            ICtlTestBench host = control;
+            control.OnUserInputDone += () => Console.WriteLine("OnUserInputDone");
+            host.Init(3, 7, 42, false);
+            // the rows check their meters for about 10 s
+            WaitFor(() => false, 13);
+            Hold();
+            Console.WriteLine("the operator presses Start");
+            Find<Button>(control, "btnStart").PerformClick();
+            Console.WriteLine($"waiting for decision {host.GetWatingForDecision()}, direct start {host.GetDirectStart()}, meter size {host.GetMeterSize()}, production {host.GetProductionMode()}");
+            foreach (var s in ((TestSetupContainer)host.GetContainer()).meterTestSettings)
+            {
+                Console.WriteLine($"slot {s.Slot}: present {host.GetSlotPresent(s.Slot)}, serial '{s.SerialNr}', flow testing {s.FlowTesting}, pre-adjustment {s.PreAdjustment}, flow adjustment {s.FlowAdjustment} to {s.FlowAdjustmentTarget} %");
+            }
+            host.Kill();
         }
     }
 }
