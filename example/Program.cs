@@ -24,8 +24,9 @@ static class Program
                 case "autodetect": AutoDetect(); return 0;
                 case "ready": Ready(args.Skip(1).Select(int.Parse).DefaultIfEmpty(1).ToArray()); return 0;
                 case "testbench": TestBench(); return 0;
+                case "batch": Batch(); return 0;
                 default:
-                    Console.WriteLine("usage: BenchHost testsetup|autodetect|ready [slot...]|testbench");
+                    Console.WriteLine("usage: BenchHost testsetup|autodetect|ready [slot...]|testbench|batch");
                     return 1;
             }
         }
@@ -159,5 +160,69 @@ static class Program
             }
             host.Kill();
         }
+    }
+
+    /// <summary>The host's part of a flow test or adjustment up to MetersArePrepared.</summary>
+    static ctlBatch PreparedBatch(ITstCont setup, bool isAdjustment)
+    {
+        var control = new ctlBatch();
+        Show(control, isAdjustment ? "Flow adjustment" : "Flow test");
+        ICtlBatch host = control;
+        control.Init("DN15", 1, 2.5, 36, 0);
+        host.SetTestSetupContainer(setup.GetContainer());
+        host.PrepareBatch("JustToCheckUpdate");
+        host.AddAllMeters("DN15", 1, 2.5, 36, 0, isAdjustment, true, 1);
+        Console.WriteLine($"MetersArePrepared {WaitFor(host.MetersArePrepared)}, version {host.GetVersion()}");
+        return control;
+    }
+
+    /// <summary>The reference runs 36 s at 2.5 m³/h, here in six quick steps.</summary>
+    static void RunReference(ICtlBatch host)
+    {
+        host.StartMeasurement();
+        Console.WriteLine($"MeasurementIsActive {WaitFor(host.MeasurementIsActive)}");
+        for (int step = 1; step <= 6; step++)
+        {
+            host.SetBatchInfos(2.5, 6 * step, 2.5, 100 * step, 0, 600 - 100 * step, "1s");
+            WaitFor(() => false, 1);
+        }
+        host.StopMeasurement();
+        Console.WriteLine($"MeasurementIsCompleted {WaitFor(host.MeasurementIsCompleted)}");
+    }
+
+    static void Batch()
+    {
+        ITstCont setup = new TstContHlp();
+        setup.SetAllChanelsRequired(true);
+        setup.SetMeterTestSettings(1, "J23000101", false, 0, false, true, false, false, false, false);
+        setup.SetMeterTestSettings(4, "J23000104", false, 0, false, true, false, false, false, false);
+        setup.SetMeterTestSettings(5, "J23000105", false, 0, false, true, false, false, false, true);
+        var control = PreparedBatch(setup, false);
+        ICtlBatch host = control;
+        foreach (var slot in new[] { 1, 4, 5 })
+        {
+            host.SetErrorFrame(slot, 0.5);
+        }
+        host.SetLoggerActionText("FlowTest Q3");
+        host.LogMeter(1, "flow test at Q3");
+        Find<CheckBox>(control, "cbxExpert").Checked = true;
+        RunReference(host);
+        Find<Button>(control, "btnUpdate").PerformClick();
+        WaitFor(() => !host.IsBusy());
+        foreach (var slot in new[] { 1, 4, 5 })
+        {
+            var result = host.GetResults(slot, 0, 0.025, 36);
+            Console.WriteLine($"slot {slot}: volume {result.GetDutVolumeCm():F6} m³ in {result.GetTimeS()} s, deviation {(result.GetDutVolumeCm() - 0.025) / 0.025 * 100:F2} %");
+        }
+        host.MeterDone(4, false);
+        host.MeterDoneWithDetails(1, true);
+        WaitFor(() => !host.IsBusy());
+        Console.WriteLine($"slot 1: LUT {host.LutCrc(1)}, pre-adjustment {host.MeterHasPreadjustment(1)}");
+        host.AddMeter("J23000109", 9);
+        WaitFor(() => !host.IsBusy());
+        host.RemoveMeter(4);
+        WaitFor(() => !host.IsBusy());
+        Console.WriteLine("meters in the batch: " + string.Join(", ", control.batch.ListOfMeters.Select(m => m.Slot)));
+        Hold();
     }
 }

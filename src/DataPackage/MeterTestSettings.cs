@@ -42,15 +42,18 @@ namespace PelmeZa.DataPackage
         }
 
         /// <summary>
-        /// The two direction flags have internal setters, so only this assembly sets them;
-        /// SetMeterTestSettings always leaves exactly one of them true.
+        /// The two direction flags have internal setters, so only this assembly and Json.NET (the
+        /// copy ctlBatch makes of the container) set them; SetMeterTestSettings always leaves
+        /// exactly one of them true.
         /// </summary>
+        [Newtonsoft.Json.JsonProperty]
         public bool FlowTestingOnlyForward
         {
             get; internal set;
         }
 
 
+        [Newtonsoft.Json.JsonProperty]
         public bool FlowTestingOnlyRevers
         {
             get; internal set;
