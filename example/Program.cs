@@ -8,6 +8,7 @@ using System.Windows.Forms;
 using BenchStandIn;
 using PelmeZa;
 using PelmeZa.DataPackage;
+using PelmeZa.Enums;
 
 static class Program
 {
@@ -25,8 +26,9 @@ static class Program
                 case "ready": Ready(args.Skip(1).Select(int.Parse).DefaultIfEmpty(1).ToArray()); return 0;
                 case "testbench": TestBench(); return 0;
                 case "batch": Batch(); return 0;
+                case "adjust": Adjust(); return 0;
                 default:
-                    Console.WriteLine("usage: BenchHost testsetup|autodetect|ready [slot...]|testbench|batch");
+                    Console.WriteLine("usage: BenchHost testsetup|autodetect|ready [slot...]|testbench|batch|adjust");
                     return 1;
             }
         }
@@ -224,5 +226,31 @@ static class Program
         WaitFor(() => !host.IsBusy());
         Console.WriteLine("meters in the batch: " + string.Join(", ", control.batch.ListOfMeters.Select(m => m.Slot)));
         Hold();
+    }
+
+    static void Adjust()
+    {
+        ITstCont setup = new TstContHlp();
+        setup.SetAllChanelsRequired(true);
+        setup.SetMeterTestSettings(1, "J23000101", true, 0.35, false, false, false, false, false, false);
+        setup.SetMeterTestSettings(4, "J23000104", true, 0.2, false, false, false, false, false, false);
+        var control = PreparedBatch(setup, true);
+        ICtlBatch host = control;
+        Console.WriteLine($"calibration {host.GetCalibrationIsDone()}");
+        Find<CheckBox>(control, "cbxExpert").Checked = true;
+        RunReference(host);
+        host.StartStoreCalibration(0.025, 36);
+        WaitFor(() => !host.IsBusy());
+        var grid = Find<DataGridView>(control, "dgvBatch");
+        Console.WriteLine($"calibration panel visible {Find<Panel>(control, "pnlCalibration").Visible}; targets: slot 1 {grid.Rows[9].Cells[1].Value} %, slot 4 {grid.Rows[9].Cells[4].Value} %");
+        Hold();
+        Console.WriteLine("the operator presses OK");
+        Find<Button>(control, "btnOk").PerformClick();
+        WaitFor(() => host.GetCalibrationIsDone() != LegacyCalibrationResult.Pending);
+        Console.WriteLine($"calibration {host.GetCalibrationIsDone()}");
+        foreach (var slot in new[] { 1, 4 })
+        {
+            Console.WriteLine($"slot {slot}: {host.GetCalibrationResult(slot)}, factor stored in the meter {SimulatedBench.GetCalibFactor(slot):F6}");
+        }
     }
 }
