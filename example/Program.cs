@@ -27,8 +27,9 @@ static class Program
                 case "testbench": TestBench(); return 0;
                 case "batch": Batch(); return 0;
                 case "adjust": Adjust(); return 0;
+                case "preadjust": PreAdjust(args.Skip(1).FirstOrDefault() == "magflux"); return 0;
                 default:
-                    Console.WriteLine("usage: BenchHost testsetup|autodetect|ready [slot...]|testbench|batch|adjust");
+                    Console.WriteLine("usage: BenchHost testsetup|autodetect|ready [slot...]|testbench|batch|adjust|preadjust [magflux]");
                     return 1;
             }
         }
@@ -251,6 +252,60 @@ static class Program
         foreach (var slot in new[] { 1, 4 })
         {
             Console.WriteLine($"slot {slot}: {host.GetCalibrationResult(slot)}, factor stored in the meter {SimulatedBench.GetCalibFactor(slot):F6}");
+        }
+    }
+
+    static void PreAdjust(bool magFlux)
+    {
+        ITstCont setup = new TstContHlp();
+        setup.SetTempSouceManually();
+        setup.SetDelayInSBeforStart(2);
+        if (magFlux)
+        {
+            setup.SetMeterTestSettings(6, "M23000106", false, 0, true, false, true, false, false, false);
+        }
+        else
+        {
+            setup.SetMeterTestSettings(1, "J23000101", false, 0, true, true, false, false, false, false);
+            setup.SetMeterTestSettings(4, "J23000104", false, 0, true, true, false, false, false, false);
+            setup.SetMeterTestSettings(3, "J23000103", false, 0, true, true, false, false, false, false);
+        }
+        var control = new PreAdjWr();
+        Show(control, "Pre-adjustment");
+        ICtlPreadjustment host = control;
+        host.SetTestSetupContainer(setup.GetContainer());
+        host.PrepareAction(10, "de-DE");
+        host.StartAction();
+        var last = PollingAction.IsBusy;
+        WaitFor(() =>
+        {
+            var action = host.GetPollingAction();
+            if (action != last)
+            {
+                Console.WriteLine($"polling action {action}");
+                last = action;
+            }
+            switch (action)
+            {
+                case PollingAction.DoFlush:
+                    Console.WriteLine($"flushing {host.GetFlushDurationS()} s at {host.GetFlushFlowrateQmH()} m³/h");
+                    host.SetFlushIsDone();
+                    break;
+                case PollingAction.RequestTemp:
+                    Console.WriteLine("bench temperature 21.5 °C");
+                    host.SetTestBenchTemp(21.5);
+                    break;
+            }
+            return action == PollingAction.IsDone || action == PollingAction.IsOnError;
+        });
+        foreach (var slot in magFlux ? new[] { 6 } : new[] { 1, 3, 4 })
+        {
+            Console.WriteLine($"slot {slot}: done {host.GetMeterIsDone(slot)}");
+        }
+        var results = ((TestSetupContainer)host.GetTestSetupContainer()).meterTestResults;
+        foreach (var result in results.Where(r => r != null))
+        {
+            Console.WriteLine($"slot {result.Slot} {result.SerialNr}: zero flow {result.Results[0].MeasuredDutFlowQmPerH} m³/h over {result.Results[0].DutTimeS} s");
         }
     }
 }
