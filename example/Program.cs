@@ -28,8 +28,9 @@ static class Program
                 case "batch": Batch(); return 0;
                 case "adjust": Adjust(); return 0;
                 case "preadjust": PreAdjust(args.Skip(1).FirstOrDefault() == "magflux"); return 0;
+                case "editor": Editor(); return 0;
                 default:
-                    Console.WriteLine("usage: BenchHost testsetup|autodetect|ready [slot...]|testbench|batch|adjust|preadjust [magflux]");
+                    Console.WriteLine("usage: BenchHost testsetup|autodetect|ready [slot...]|testbench|batch|adjust|preadjust [magflux]|editor");
                     return 1;
             }
         }
@@ -41,7 +42,7 @@ static class Program
         ITstCont setup = new TstContHlp();
         setup.SetTempSouceManually();
         setup.SetMetersize(25);
-        setup.SetDelayInSBeforStart(1);
+        setup.SetDelayInSBeforStart(30);
         setup.SetAllChanelsRequired(true);
         setup.SetProductionMode(true);
         setup.SetTestRun(3);
@@ -306,6 +307,26 @@ static class Program
         foreach (var result in results.Where(r => r != null))
         {
             Console.WriteLine($"slot {result.Slot} {result.SerialNr}: zero flow {result.Results[0].MeasuredDutFlowQmPerH} m³/h over {result.Results[0].DutTimeS} s");
+        }
+    }
+
+    static void Editor()
+    {
+        var setup = FilledSetup();
+        var editor = new TestSettingEditor();
+        using (Show(editor, "Setting editor"))
+        {
+            editor.SetContainer(setup);
+            Console.WriteLine($"editor holds the setup: {ReferenceEquals(editor.getMainSettingContainer(), setup)}");
+            Console.WriteLine($"meter size {Find<ComboBox>(editor, "cbMetersize").SelectedItem}, temperature source {Find<ComboBox>(editor, "cbTempSource").SelectedItem}");
+            foreach (DataGridViewRow row in Find<DataGridView>(editor, "dataGridView2").Rows)
+            {
+                if (!row.IsNewRow)
+                {
+                    Console.WriteLine($"register {row.Cells[0].Value} = {row.Cells[1].Value}");
+                }
+            }
+            Hold();
         }
     }
 }

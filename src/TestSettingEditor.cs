@@ -27,7 +27,7 @@ namespace PelmeZa
         public ITstCont getMainSettingContainer()
         {
             // Returns null until SetContainer has accepted a TestSetupContainer.
-            return (ITstCont)mainSettingContainer;
+            return mainTstCont;
         }
 
         public void SetContainer(ITstCont tstCont)
@@ -38,6 +38,7 @@ namespace PelmeZa
             if (container != null)
             {
                 mainSettingContainer = container;
+                mainTstCont = tstCont;
                 showContainer();
             }
         }
@@ -102,24 +103,26 @@ namespace PelmeZa
             nUD_PercentageStart.Value = mainSettingContainer.PreAdjustmentSettingsContainer.AmpTestPercentageStart;
             nUD_Settings_AmplitudeTestMinDistance.Value = mainSettingContainer.PreAdjustmentSettingsContainer.AmpTestAmpTestDistance;
             nUD_Settings_AmplitudeTestLowerLimit.Value = mainSettingContainer.PreAdjustmentSettingsContainer.OffsetTestLowerVoltageLimitMV;
-            nUD_Settings_AmplitudeTestUpperLimit.Value = mainSettingContainer.PreAdjustmentSettingsContainer.AmpTestActivityCheckInverval;
-            nUD_Settings_Samplerate.Value = mainSettingContainer.PreAdjustmentSettingsContainer.AmpTestActivityCheckInverval;
-            nUD_Settings_Preparation_StabiTime.Value = mainSettingContainer.PreAdjustmentSettingsContainer.AmpTestActivityCheckInverval;
-            nUD_Settings_ZeroflowOffsetTestActivityCheckInterval.Value = mainSettingContainer.PreAdjustmentSettingsContainer.AmpTestActivityCheckInverval;
-            nUD_Settings_ZeroflowOffsetTestNumberOfLines.Value = mainSettingContainer.PreAdjustmentSettingsContainer.AmpTestActivityCheckInverval;
-            nUD_Settings_ZeroflowOffsetTestSettlingTime.Value = mainSettingContainer.PreAdjustmentSettingsContainer.AmpTestActivityCheckInverval;
-            nUD_Settings_ZeroflowOffsetTestOffsetLimit.Value = mainSettingContainer.PreAdjustmentSettingsContainer.AmpTestActivityCheckInverval;
-            nUD_Settings_ZeroflowOffsetTestLowerLimit.Value = mainSettingContainer.PreAdjustmentSettingsContainer.AmpTestActivityCheckInverval;
-            nUD_Settings_ZeroflowOffsetTestUpperLimit.Value = mainSettingContainer.PreAdjustmentSettingsContainer.AmpTestActivityCheckInverval;
-            nUD_SettingsTempMonitorDeviation.Value = mainSettingContainer.PreAdjustmentSettingsContainer.AmpTestActivityCheckInverval;
-            nUD_SettingsTempMonitorLowerValue.Value = mainSettingContainer.PreAdjustmentSettingsContainer.AmpTestActivityCheckInverval;
-            nUD_SettingsTempMonitorUpperValue.Value = mainSettingContainer.PreAdjustmentSettingsContainer.AmpTestActivityCheckInverval;
+            nUD_Settings_AmplitudeTestUpperLimit.Value = mainSettingContainer.PreAdjustmentSettingsContainer.AmplitudeTestUpperLimit;
+            nUD_Settings_Samplerate.Value = mainSettingContainer.PreAdjustmentSettingsContainer.Samplerate;
+            nUD_Settings_Preparation_StabiTime.Value = mainSettingContainer.PreAdjustmentSettingsContainer.PreparationStabiTime;
+            nUD_Settings_ZeroflowOffsetTestActivityCheckInterval.Value = mainSettingContainer.PreAdjustmentSettingsContainer.ZeroflowOffsetTestActivityCheckInterval;
+            nUD_Settings_ZeroflowOffsetTestNumberOfLines.Value = mainSettingContainer.PreAdjustmentSettingsContainer.ZeroflowOffsetTestNumberOfLines;
+            nUD_Settings_ZeroflowOffsetTestSettlingTime.Value = mainSettingContainer.PreAdjustmentSettingsContainer.ZeroflowOffsetTestSettlingTime;
+            nUD_Settings_ZeroflowOffsetTestOffsetLimit.Value = mainSettingContainer.PreAdjustmentSettingsContainer.ZeroflowOffsetTestOffsetLimit;
+            nUD_Settings_ZeroflowOffsetTestLowerLimit.Value = mainSettingContainer.PreAdjustmentSettingsContainer.ZeroflowOffsetTestLowerLimit;
+            nUD_Settings_ZeroflowOffsetTestUpperLimit.Value = mainSettingContainer.PreAdjustmentSettingsContainer.ZeroflowOffsetTestUpperLimit;
+            nUD_SettingsTempMonitorDeviation.Value = mainSettingContainer.PreAdjustmentSettingsContainer.TempMonitorDeviation;
+            nUD_SettingsTempMonitorLowerValue.Value = mainSettingContainer.PreAdjustmentSettingsContainer.TempMonitorLowerValue;
+            nUD_SettingsTempMonitorUpperValue.Value = mainSettingContainer.PreAdjustmentSettingsContainer.TempMonitorUpperValue;
 
             #endregion mybase
         }
         #region Mainsettings
 
         public DataPackage.TestSetupContainer mainSettingContainer { get; set; }
+
+        private ITstCont mainTstCont;
 
         #endregion Mainsettings
 

@@ -58,6 +58,18 @@ namespace CordonelPreadjustmentUi
             AmpTestPercentageStart = timeoutTemperatureWithinInmin;
             AmpTestAmpTestDistance = timeoutTemperatureOutsideInmin;
             OffsetTestLowerVoltageLimitMV = pollConeMinTemperaturInmin;
+            AmplitudeTestUpperLimit = minConeTemperatur;
+            Samplerate = NumberOfStepsOption;
+            PreparationStabiTime = timeoutFlushS;
+            ZeroflowOffsetTestActivityCheckInterval = FlangeTimerDefaultSec;
+            ZeroflowOffsetTestNumberOfLines = RedLineTemperatur;
+            ZeroflowOffsetTestSettlingTime = SPSTempControllTimerS;
+            ZeroflowOffsetTestOffsetLimit = SPSHoldTimerSec;
+            ZeroflowOffsetTestLowerLimit = flushFlowrateDefaultQmH;
+            ZeroflowOffsetTestUpperLimit = flushDurationDefaultS;
+            TempMonitorDeviation = (decimal)tempOffset;
+            TempMonitorLowerValue = NumberOfStepsOption;
+            TempMonitorUpperValue = (decimal)minimumFlow;
         }
 
         internal int FlushDurationDefaultS { get; }
@@ -72,6 +84,18 @@ namespace CordonelPreadjustmentUi
         public decimal AmpTestPercentageStart { get; }
         public decimal AmpTestAmpTestDistance { get; }
         public decimal OffsetTestLowerVoltageLimitMV { get; }
+        public decimal AmplitudeTestUpperLimit { get; }
+        public decimal Samplerate { get; }
+        public decimal PreparationStabiTime { get; }
+        public decimal ZeroflowOffsetTestActivityCheckInterval { get; }
+        public decimal ZeroflowOffsetTestNumberOfLines { get; }
+        public decimal ZeroflowOffsetTestSettlingTime { get; }
+        public decimal ZeroflowOffsetTestOffsetLimit { get; }
+        public decimal ZeroflowOffsetTestLowerLimit { get; }
+        public decimal ZeroflowOffsetTestUpperLimit { get; }
+        public decimal TempMonitorDeviation { get; }
+        public decimal TempMonitorLowerValue { get; }
+        public decimal TempMonitorUpperValue { get; }
 
         public void SetTempUseManualInput(bool value)
         {
