@@ -228,6 +228,7 @@ static class Program
         WaitFor(() => !host.IsBusy());
         Console.WriteLine("meters in the batch: " + string.Join(", ", control.batch.ListOfMeters.Select(m => m.Slot)));
         Hold();
+        control.Parent.Dispose();
     }
 
     static void Adjust()
@@ -254,6 +255,7 @@ static class Program
         {
             Console.WriteLine($"slot {slot}: {host.GetCalibrationResult(slot)}, factor stored in the meter {SimulatedBench.GetCalibFactor(slot):F6}");
         }
+        control.Parent.Dispose();
     }
 
     static void PreAdjust(bool magFlux)
@@ -272,7 +274,7 @@ static class Program
             setup.SetMeterTestSettings(3, "J23000103", false, 0, true, true, false, false, false, false);
         }
         var control = new PreAdjWr();
-        Show(control, "Pre-adjustment");
+        var form = Show(control, "Pre-adjustment");
         ICtlPreadjustment host = control;
         host.SetTestSetupContainer(setup.GetContainer());
         host.PrepareAction(10, "de-DE");
@@ -308,6 +310,7 @@ static class Program
         {
             Console.WriteLine($"slot {result.Slot} {result.SerialNr}: zero flow {result.Results[0].MeasuredDutFlowQmPerH} m³/h over {result.Results[0].DutTimeS} s");
         }
+        form.Dispose();
     }
 
     static void Editor()

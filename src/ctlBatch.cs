@@ -140,6 +140,7 @@ namespace PelmeZa
         {
             try
             {
+                this.Disposed -= CtlBatch_Disposed;
                 this.Dispose();
                 this.Close();
             }

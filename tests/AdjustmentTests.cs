@@ -1,3 +1,6 @@
+using System;
+using System.Linq;
+using System.Windows.Forms;
 using BenchStandIn;
 using PelmeZa;
 using PelmeZa.Enums;
@@ -35,17 +38,23 @@ public class AdjustmentTests
         // the configured errors of slots 2 and 10: 0.1 % and 0.2 %
         Assert.Equal((1 + Target / 100) / 1.001, SimulatedBench.GetCalibFactor(2), 9);
         Assert.Equal((1 + Target / 100) / 1.002, SimulatedBench.GetCalibFactor(10), 9);
-        ((ctlBatch)host).Parent.Hide();
+        ((ctlBatch)host).Parent.Dispose();
     }
 
-    /// <summary>The refusal opens a MessageBox on a worker task; the results are set before it.</summary>
+    /// <summary>The refusal opens a MessageBox on a worker task: the operator answers Retry.</summary>
     [Fact]
     public void RefusedFactorEndsBadRetry()
     {
         ICtlBatch host = Adjusted(9);
         Assert.True(Ui.WaitUntil(() => host.GetCalibrationResult(9) != LegacyCalibrationResult.Pending));
         Assert.Equal(LegacyCalibrationResult.BadRetry, host.GetCalibrationResult(9));
+        Form dialog = null;
+        Assert.True(Ui.WaitUntil(() => (dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Text == "Retry")) != null));
+        var retry = dialog.Controls.OfType<Button>().First(b => b.Text.Replace("&", "") == "Retry");
+        dialog.Invoke(new Action(retry.PerformClick));
+        Assert.True(Ui.WaitUntil(() => !Application.OpenForms.Cast<Form>().Contains(dialog)));
+        Assert.Equal(LegacyCalibrationResult.BadRetry, host.GetCalibrationResult(9));
         Assert.Equal(1.0, SimulatedBench.GetCalibFactor(9));
-        ((ctlBatch)host).Parent.Hide();
+        ((ctlBatch)host).Parent.Dispose();
     }
 }

@@ -11,10 +11,7 @@ public class BatchTests
     // 36 s at 2.5 m³/h through the bench: the reference's volume
     const double RefTimeS = 36, RefVolume = 0.025;
 
-    /// <summary>
-    /// The host's part up to MetersArePrepared, on a setup from TstContHlp. The window is only
-    /// hidden afterwards: under Mono, disposing ctlBatch recurses through its Disposed handler.
-    /// </summary>
+    /// <summary>The host's part up to MetersArePrepared, on a setup from TstContHlp.</summary>
     internal static ctlBatch Prepared(ITstCont setup, bool isAdjustment)
     {
         var batch = new ctlBatch();
@@ -73,7 +70,7 @@ public class BatchTests
         Assert.Equal("3A7F", host.LutCrc(1));
         Assert.True(host.MeterHasPreadjustment(1));
         Ui.WaitUntil(() => !host.IsBusy());
-        batch.Parent.Hide();
+        batch.Parent.Dispose();
     }
 
     [Fact]
@@ -91,6 +88,6 @@ public class BatchTests
         var notInBatch = host.GetResults(2, 0, RefVolume, RefTimeS);
         Assert.Equal(0, notInBatch.GetDutVolumeCm());
         Assert.Equal(0, notInBatch.GetTimeS());
-        batch.Parent.Hide();
+        batch.Parent.Dispose();
     }
 }

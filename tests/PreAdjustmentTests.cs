@@ -9,36 +9,38 @@ public class PreAdjustmentTests
     static List<PollingAction> Run(ITstCont setup, out ICtlPreadjustment host)
     {
         var control = new PreAdjWr();
-        Ui.Show(control);
-        host = control;
-        host.SetTestSetupContainer(setup.GetContainer());
-        host.PrepareAction(10, "de-DE");
-        host.StartAction();
-        var seen = new List<PollingAction>();
-        var polled = host;
-        Assert.True(Ui.WaitUntil(() =>
+        using (var form = Ui.Show(control))
         {
-            var action = polled.GetPollingAction();
-            switch (action)
+            host = control;
+            host.SetTestSetupContainer(setup.GetContainer());
+            host.PrepareAction(10, "de-DE");
+            host.StartAction();
+            var seen = new List<PollingAction>();
+            var polled = host;
+            Assert.True(Ui.WaitUntil(() =>
             {
-                case PollingAction.DoFlush:
-                    seen.Add(action);
-                    Assert.Equal(650, polled.GetFlushDurationS());
-                    Assert.Equal(200, polled.GetFlushFlowrateQmH());
-                    polled.SetFlushIsDone();
-                    break;
-                case PollingAction.RequestTemp:
-                    seen.Add(action);
-                    polled.SetTestBenchTemp(21.5);
-                    break;
-                case PollingAction.IsDone:
-                case PollingAction.IsOnError:
-                    seen.Add(action);
-                    return true;
-            }
-            return false;
-        }));
-        return seen;
+                var action = polled.GetPollingAction();
+                switch (action)
+                {
+                    case PollingAction.DoFlush:
+                        seen.Add(action);
+                        Assert.Equal(650, polled.GetFlushDurationS());
+                        Assert.Equal(200, polled.GetFlushFlowrateQmH());
+                        polled.SetFlushIsDone();
+                        break;
+                    case PollingAction.RequestTemp:
+                        seen.Add(action);
+                        polled.SetTestBenchTemp(21.5);
+                        break;
+                    case PollingAction.IsDone:
+                    case PollingAction.IsOnError:
+                        seen.Add(action);
+                        return true;
+                }
+                return false;
+            }));
+            return seen;
+        }
     }
 
     [Fact]
