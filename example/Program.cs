@@ -29,8 +29,9 @@ static class Program
                 case "adjust": Adjust(); return 0;
                 case "preadjust": PreAdjust(args.Skip(1).FirstOrDefault() == "magflux"); return 0;
                 case "editor": Editor(); return 0;
+                case "table": Table(); return 0;
                 default:
-                    Console.WriteLine("usage: BenchHost testsetup|autodetect|ready [slot...]|testbench|batch|adjust|preadjust [magflux]|editor");
+                    Console.WriteLine("usage: BenchHost testsetup|autodetect|ready [slot...]|testbench|batch|adjust|preadjust [magflux]|editor|table");
                     return 1;
             }
         }
@@ -65,7 +66,10 @@ static class Program
     static Form Show(Control control, string title)
     {
         var form = new Form { Text = title, Width = 1000, Height = 700 };
-        control.Dock = DockStyle.Fill;
+        if (control.Dock == DockStyle.None)
+        {
+            control.Dock = DockStyle.Fill;
+        }
         form.Controls.Add(control);
         form.Show();
         Application.DoEvents();
@@ -328,6 +332,24 @@ static class Program
                 {
                     Console.WriteLine($"register {row.Cells[0].Value} = {row.Cells[1].Value}");
                 }
+            }
+            Hold();
+        }
+    }
+
+    static void Table()
+    {
+        var table = new MeterTable();
+        using (Show(table, "Meter table"))
+        {
+            table.AddMeter(1, 7340101, "J23000101");
+            table.AddMeter(2, 7340102, "J23000102");
+            table.AddMeter(4, 7340104, "J23000104");
+            table.AddMeter(2, 7340112, "J23000112");
+            WaitFor(() => false, 1);
+            foreach (var row in table.Controls.Cast<Control>().Where(c => table.GetRow(c) > 0).GroupBy(table.GetRow).OrderBy(g => g.Key))
+            {
+                Console.WriteLine($"row {row.Key}: " + string.Join(" | ", row.OrderBy(table.GetColumn).Select(c => c.Text)));
             }
             Hold();
         }

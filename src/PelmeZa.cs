@@ -117,10 +117,17 @@ namespace PelmeZa
 		{
 			BeginInvoke(new Action(() =>
 			{
-				// Walks down to row 1 so the heading row 0 is left in place.
-				for (int row = RowCount - 1; row > 0; row--)
+				// Removes the cells below the heading row 0, and their rows.
+				for (int i = Controls.Count - 1; i >= 0; i--)
 				{
-					Controls.RemoveAt(row);
+					if (GetRow(Controls[i]) > 0)
+					{
+						Controls.RemoveAt(i);
+					}
+				}
+				while (RowStyles.Count > 1)
+				{
+					RowStyles.RemoveAt(1);
 				}
 			}));
 		}
@@ -182,7 +189,8 @@ namespace PelmeZa
 		private void UpdateComponent()
 		{
 			// The table is rebuilt through BeginInvoke so that controls are only changed on the
-			// thread that owns the panel.
+			// thread that owns the panel; the earlier rows are cleared first.
+			ClearComponent();
 			BeginInvoke(new Action(() =>
 			{
 
@@ -190,12 +198,11 @@ namespace PelmeZa
 				{
 					
 					var m = meter.Value;
-					// Every call adds a new row for each stored meter, including meters already
-					// shown by earlier calls.
+					// One row for each stored meter.
 					m.Row = RowStyles.Add(new RowStyle(SizeType.AutoSize));
 
-					// Col is advanced after each cell, so the three cells fill consecutive columns
-					// starting at the meter's current Col.
+					// The three cells fill the columns 0 to 2; Col is advanced after each cell.
+					m.Col = 0;
 					AddCell($"{m.SlotNr}", m.Col++, m.Row);
 					AddCell($"{m.AddressI}", m.Col++, m.Row);
 					AddCell(m.SerialNr, m.Col++, m.Row);

@@ -29,7 +29,7 @@ static class Ui
         return form;
     }
 
-    public static bool WaitUntil(Func<bool> condition, int timeoutS = 30)
+    public static bool WaitUntil(Func<bool> condition, double timeoutS = 30)
     {
         var watch = Stopwatch.StartNew();
         while (!condition())
@@ -46,7 +46,7 @@ static class Ui
 
     public static void Pump(int milliseconds)
     {
-        WaitUntil(() => false, milliseconds / 1000);
+        WaitUntil(() => false, milliseconds / 1000.0);
     }
 
     public static T Find<T>(Control parent, string name) where T : Control
