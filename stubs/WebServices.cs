@@ -11,7 +11,7 @@ namespace Jaltelio.Common.CommonCore.Configuration
 {
     public static class ServiceUrls
     {
-        public const string DefaultBaseAddress = "http://127.0.0.1:18765/";
+        const string DefaultBaseAddress = "http://127.0.0.1:18765/";
 
         static string BaseAddress()
         {
