@@ -23,7 +23,7 @@ static class Program
             {
                 case "testsetup": TestSetup(); return 0;
                 case "autodetect": AutoDetect(); return 0;
-                case "ready": Ready(args.Skip(1).Select(int.Parse).DefaultIfEmpty(1).ToArray()); return 0;
+                case "ready": Ready(args.Length > 1 ? args.Skip(1).Select(int.Parse).ToArray() : new[] { 1, 3 }); return 0;
                 case "testbench": TestBench(); return 0;
                 case "batch": Batch(); return 0;
                 case "adjust": Adjust(); return 0;
