@@ -35,7 +35,6 @@ namespace Jaltelio.Common.Hardware.Interfaces.Ports.PortCore
         /// <summary>Streamed records that are invalid: 0 the flow records, 1..3 the paths.</summary>
         public int[] InvalidPaths { get; set; } = new int[0];
         public bool NoRecords { get; set; }
-        public bool LoginFails { get; set; }
     }
 }
 

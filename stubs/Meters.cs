@@ -249,7 +249,7 @@ namespace BenchStandIn
 
         public bool Login()
         {
-            IsLoggedOn = Config != null && !Config.LoginFails;
+            IsLoggedOn = Config != null;
             return IsLoggedOn;
         }
 
