@@ -251,7 +251,8 @@ static class Program
         var grid = Find<DataGridView>(control, "dgvBatch");
         Console.WriteLine($"calibration panel visible {Find<Panel>(control, "pnlCalibration").Visible}; targets: slot 1 {grid.Rows[9].Cells[1].Value} %, slot 4 {grid.Rows[9].Cells[4].Value} %");
         Hold();
-        Console.WriteLine("the operator presses OK");
+        Console.WriteLine("the operator presses +0,1% and OK");
+        Find<Button>(control, "btnPlus01").PerformClick();
         Find<Button>(control, "btnOk").PerformClick();
         WaitFor(() => host.GetCalibrationIsDone() != LegacyCalibrationResult.Pending);
         Console.WriteLine($"calibration {host.GetCalibrationIsDone()}");

@@ -2235,10 +2235,10 @@ namespace PelmeZa
         {
             foreach (var item in this.batch.ListOfMeters)
             {
-                // The value is written as an invariant-culture string, e.g. 1.5 as "1.5", for
+                // The value is written in the current culture, as getCellValue reads it back, for
                 // every meter, including those without FlowAdjustment; btnOk_Click only reads the
                 // slots with that flag.
-                updateCell("Zielwert Justage [%]", item.Slot, nudFactor.Value.ToString(CultureInfo.InvariantCulture), Color.Beige);
+                updateCell("Zielwert Justage [%]", item.Slot, nudFactor.Value.ToString(), Color.Beige);
             }
         }
 

@@ -525,11 +525,14 @@ namespace Jaltelio.Common.Hardware.WaterMeter.MagFlux.MagFluxCore
             }
         }
 
-        /// <summary>In the zero-flow mode the meter reports its zero-flow offset.</summary>
+        /// <summary>
+        /// In the zero-flow measurement (calibrating, no reference volume) the meter reports its
+        /// zero-flow offset; otherwise the flow it counted.
+        /// </summary>
         public override MeasurementResults GetMainMeasurementResult(double refVolumeCm = 0, double? refTimeS = null, bool live = false, MeasurementDirection direction = MeasurementDirection.Both)
         {
             var result = base.GetMainMeasurementResult(refVolumeCm, refTimeS, live, direction);
-            if (Calibrating)
+            if (Calibrating && refVolumeCm == 0)
             {
                 result.DutFlowRateCmPh = Config.ZeroFlowOffsetCmPh;
             }

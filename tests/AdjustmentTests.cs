@@ -1,8 +1,11 @@
 using System;
+using System.Globalization;
 using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
 using BenchStandIn;
 using PelmeZa;
+using PelmeZa.DataPackage;
 using PelmeZa.Enums;
 using Xunit;
 
@@ -10,19 +13,19 @@ public class AdjustmentTests
 {
     const double RefTimeS = 36, RefVolume = 0.025, Target = 0.35;
 
+    /// <summary>Slots 1..10 of the sample bench after the measurement; slot 6 holds its MagFlux meter.</summary>
     static ctlBatch Adjusted(params int[] slots)
     {
         ITstCont setup = new TstContHlp();
         setup.SetAllChanelsRequired(true);
         foreach (var slot in slots)
         {
-            setup.SetMeterTestSettings(slot, "J230001" + slot.ToString("00"), true, Target, false, false, false, false, false, false);
+            setup.SetMeterTestSettings(slot, "J230001" + slot.ToString("00"), true, Target, false, false, slot == 6, false, false, false);
         }
         var batch = BatchTests.Prepared(setup, true);
         ICtlBatch host = batch;
         Assert.Equal(LegacyCalibrationResult.Pending, host.GetCalibrationIsDone());
         BatchTests.Measure(host);
-        host.StartStoreCalibrationAuto(RefVolume, RefTimeS);
         return batch;
     }
 
@@ -30,6 +33,7 @@ public class AdjustmentTests
     public void AutoStoreCalibratesBothMeters()
     {
         ICtlBatch host = Adjusted(2, 10);
+        host.StartStoreCalibrationAuto(RefVolume, RefTimeS);
         Assert.True(Ui.WaitUntil(() => host.GetCalibrationIsDone() != LegacyCalibrationResult.Pending));
         Assert.Equal(LegacyCalibrationResult.Good, host.GetCalibrationIsDone());
         Assert.Equal(LegacyCalibrationResult.Good, host.GetCalibrationResult(2));
@@ -45,7 +49,12 @@ public class AdjustmentTests
     [Fact]
     public void RefusedFactorEndsBadRetry()
     {
-        ICtlBatch host = Adjusted(9);
+        ICtlBatch host = Adjusted(9, 6);
+        // the MagFlux meter's calibration point is the flow it counted, not its zero-flow offset
+        host.GetResults(6, 0, RefVolume, RefTimeS);
+        var point = ((TestSetupContainer)host.GetTestSetupContainer()).meterTestResults[5].Results.Single();
+        Assert.Equal(2.5 * 1.002, point.MeasuredDutFlowQmPerH, 9);
+        host.StartStoreCalibrationAuto(RefVolume, RefTimeS);
         Assert.True(Ui.WaitUntil(() => host.GetCalibrationResult(9) != LegacyCalibrationResult.Pending));
         Assert.Equal(LegacyCalibrationResult.BadRetry, host.GetCalibrationResult(9));
         Form dialog = null;
@@ -56,5 +65,30 @@ public class AdjustmentTests
         Assert.Equal(LegacyCalibrationResult.BadRetry, host.GetCalibrationResult(9));
         Assert.Equal(1.0, SimulatedBench.GetCalibFactor(9));
         ((ctlBatch)host).Parent.Dispose();
+    }
+
+    /// <summary>On a German bench the operator's "+0,1%" then Ok stores the factors for a 0.1 % target.</summary>
+    [Fact]
+    public void TargetButtonThenOkStoresInGerman()
+    {
+        var culture = Thread.CurrentThread.CurrentCulture;
+        Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+        try
+        {
+            var batch = Adjusted(1, 10);
+            ICtlBatch host = batch;
+            host.StartStoreCalibration(RefVolume, RefTimeS);
+            Ui.Find<Button>(batch, "btnPlus01").PerformClick();
+            Ui.Find<Button>(batch, "btnOk").PerformClick();
+            Assert.True(Ui.WaitUntil(() => host.GetCalibrationIsDone() != LegacyCalibrationResult.Pending));
+            Assert.Equal(LegacyCalibrationResult.Good, host.GetCalibrationIsDone());
+            Assert.Equal(1.001 / 1.004, SimulatedBench.GetCalibFactor(1), 9);
+            Assert.Equal(1.001 / 1.002, SimulatedBench.GetCalibFactor(10), 9);
+            batch.Parent.Dispose();
+        }
+        finally
+        {
+            Thread.CurrentThread.CurrentCulture = culture;
+        }
     }
 }
