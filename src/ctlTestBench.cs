@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.ComponentModel;
-using System.Drawing;
 using System.Linq;
 using System.Runtime.InteropServices;
 using System.Threading;
@@ -21,7 +19,7 @@ namespace PelmeZa
     [ComSourceInterfaces(typeof(ITestBenchEvents))]
     [ComVisible(true)]
     [ClassInterface(ClassInterfaceType.None)]
-    public class ctlTestBench : UserControl, ICtlTestBench
+    public partial class ctlTestBench : UserControl, ICtlTestBench
     {
         public delegate void OnUserInputDoneDelegate();
 
@@ -35,10 +33,6 @@ namespace PelmeZa
         private bool watingForDecision = true;
         private bool directStart;
 
-        private IContainer components;
-        private FlowLayoutPanel pnlRows;
-        private Button btnStart;
-
         public ctlTestBench()
         {
             InitializeComponent();
@@ -46,201 +40,182 @@ namespace PelmeZa
 
         public void Init(int Slots, int TestBenchId, int UserId, bool Research)
         {
-            settings = new DefaultSettings() { TestBenchId = TestBenchId, UserId = UserId, Research = Research };
+            this.settings = new DefaultSettings() { TestBenchId = TestBenchId, UserId = UserId, Research = Research };
             for (int slot = 1; slot <= Slots; slot++)
             {
                 var row = new ctlMeterReady();
-                row.SetSlot(slot, batch);
-                row.SetCalibrationTarget(settings.FlowAdjustmentTarget);
-                row.SetPreadjustmentValue(settings.PreAdjustment != DefaultSettings.DetectedMeterEnum.Never);
-                row.SetFlowCalibration(settings.Adjustment != DefaultSettings.DetectedMeterEnum.Never);
-                row.OnStateChanged += (sender, e) => Row_OnStateChanged(row);
-                rows.Add(row);
-                pnlRows.Controls.Add(row);
+                row.SetSlot(slot, this.batch);
+                row.SetCalibrationTarget(this.settings.FlowAdjustmentTarget);
+                row.OnStateChanged += (sender, e) => this.Row_OnStateChanged(row);
+                this.rows.Add(row);
+                this.pnlRows.Controls.Add(row);
             }
-            rows.ForEach(row => row.Start(Stop.Token, false, settings));
+            this.rows.ForEach(row => row.Start(this.Stop.Token, false, this.settings));
         }
 
         /// <summary>
-        /// OnlyforFirstTime takes back a preselection once the row's meter info shows that the step
-        /// was done before: a pre-adjustment in the last bench state, a flow calibration run.
+        /// A row's choices are preselected once its meter is detected: Always selects, Never leaves
+        /// off, OnlyforFirstTime selects unless the meter info shows that the step was done before
+        /// (a pre-adjustment in the last bench state, a flow calibration run).
         /// </summary>
         private void Row_OnStateChanged(ctlMeterReady row)
         {
             // OrderNumber is set once the meter info service knows the row's meter.
-            lock (infoApplied)
+            lock (this.infoApplied)
             {
-                if (row.OrderNumber == null || !infoApplied.Add(row))
+                if (row.OrderNumber == null || !this.infoApplied.Add(row))
                 {
                     return;
                 }
             }
-            BeginInvoke(new Action(() =>
+            this.BeginInvoke(new Action(() =>
             {
-                if (settings.PreAdjustment == DefaultSettings.DetectedMeterEnum.OnlyforFirstTime && row.LastTestBechState > 20 && row.LastTestBechState <= 30)
-                {
-                    row.SetPreadjustmentValue(false);
-                }
-                if (settings.Adjustment == DefaultSettings.DetectedMeterEnum.OnlyforFirstTime && !string.IsNullOrEmpty(row.CalibrationRun))
-                {
-                    row.SetFlowCalibration(false);
-                }
+                row.SetPreadjustmentValue(Preselect(this.settings.PreAdjustment, row.LastTestBechState > 20 && row.LastTestBechState <= 30));
+                row.SetFlowCalibration(Preselect(this.settings.Adjustment, !string.IsNullOrEmpty(row.CalibrationRun)));
             }));
+        }
+
+        private static bool Preselect(DefaultSettings.DetectedMeterEnum rule, bool doneBefore)
+        {
+            switch (rule)
+            {
+                case DefaultSettings.DetectedMeterEnum.Always: return true;
+                case DefaultSettings.DetectedMeterEnum.OnlyforFirstTime: return !doneBefore;
+                default: return false;
+            }
         }
 
         private void btnStart_Click(object sender, EventArgs e)
         {
-            watingForDecision = false;
-            directStart = true;
-            OnUserInputDone?.Invoke();
+            this.watingForDecision = false;
+            this.directStart = true;
+            this.OnUserInputDone?.Invoke();
         }
 
         public object GetContainer()
         {
-            var present = rows.FirstOrDefault(r => GetSlotPresent(r.GetMeterTestSettings().Slot)) ?? rows.FirstOrDefault();
+            var present = this.rows.FirstOrDefault(r => this.GetSlotPresent(r.GetMeterTestSettings().Slot)) ?? this.rows.FirstOrDefault();
             return new TestSetupContainer()
             {
-                TempSouce = settings.Temp,
+                TempSouce = this.settings.Temp,
                 MeterSize = present?.Metersize ?? default(MeterSize),
-                DelayInSBeforStart = settings.Delay,
-                AllChanelsRequired = settings.AllChnlsReq,
-                ProductionMode = !settings.Research,
-                WatingForDecision = watingForDecision,
-                meterTestSettings = rows.Select(r => r.GetMeterTestSettings()).ToArray()
+                DelayInSBeforStart = this.settings.Delay,
+                AllChanelsRequired = this.settings.AllChnlsReq,
+                ProductionMode = !this.settings.Research,
+                WatingForDecision = this.watingForDecision,
+                meterTestSettings = this.rows.Select(r => r.GetMeterTestSettings()).ToArray()
             };
         }
 
         public void Kill()
         {
-            Stop.Cancel();
-            Dispose();
+            this.Stop.Cancel();
+            this.Dispose();
         }
 
         public bool GetWatingForDecision()
         {
-            return watingForDecision;
+            return this.watingForDecision;
         }
 
         public bool GetDirectStart()
         {
-            return directStart;
+            return this.directStart;
         }
 
         public TempSouceType GetTempSouce()
         {
-            return settings.Temp;
+            return this.settings.Temp;
         }
 
         public int GetMeterSize()
         {
-            return MeterSizeConverter.ConvertToOrder(((TestSetupContainer)GetContainer()).MeterSize, false);
+            return MeterSizeConverter.ConvertToOrder(((TestSetupContainer)this.GetContainer()).MeterSize, false);
         }
 
         public int GetDelayInSBeforStart()
         {
-            return settings.Delay;
+            return this.settings.Delay;
         }
 
         public bool GetAllChanelsRequired()
         {
-            return settings.AllChnlsReq;
+            return this.settings.AllChnlsReq;
         }
 
         public bool GetProductionMode()
         {
-            return !settings.Research;
+            return !this.settings.Research;
         }
 
         public bool GetSlotPresent(int slot)
         {
-            var pcbId = Row(slot)?.PcbId;
+            var pcbId = this.Row(slot)?.PcbId;
             return !string.IsNullOrEmpty(pcbId) && pcbId != "-";
         }
 
         public string GetSlotSerialNr(int slot)
         {
-            return Settings(slot)?.SerialNr ?? "";
+            return this.Settings(slot)?.SerialNr ?? "";
         }
 
         public bool GetSlotFlowAdjustment(int slot)
         {
-            return Settings(slot)?.FlowAdjustment ?? false;
+            return this.Settings(slot)?.FlowAdjustment ?? false;
         }
 
         public decimal GetFlowAdjustmentTarget(int slot)
         {
-            return Settings(slot)?.FlowAdjustmentTarget ?? 0;
+            return this.Settings(slot)?.FlowAdjustmentTarget ?? 0;
         }
 
         public bool GetPreAdjustment(int slot)
         {
-            return Settings(slot)?.PreAdjustment ?? false;
+            return this.Settings(slot)?.PreAdjustment ?? false;
         }
 
         public bool GetFlowTesting(int slot)
         {
-            return Settings(slot)?.FlowTesting ?? false;
+            return this.Settings(slot)?.FlowTesting ?? false;
         }
 
         public bool GetSlotFlowAdjustmentAny()
         {
-            return rows.Any(r => r.GetMeterTestSettings().FlowAdjustment);
+            return this.rows.Any(r => r.GetMeterTestSettings().FlowAdjustment);
         }
 
         public bool GetPreAdjustmentAny()
         {
-            return rows.Any(r => r.GetMeterTestSettings().PreAdjustment);
+            return this.rows.Any(r => r.GetMeterTestSettings().PreAdjustment);
         }
 
         public bool GetSlotFlowTestingAny()
         {
-            return rows.Any(r => r.GetMeterTestSettings().FlowTesting);
+            return this.rows.Any(r => r.GetMeterTestSettings().FlowTesting);
         }
 
         private ctlMeterReady Row(int slot)
         {
-            return slot >= 1 && slot <= rows.Count ? rows[slot - 1] : null;
+            return slot >= 1 && slot <= this.rows.Count ? this.rows[slot - 1] : null;
         }
 
         private MeterTestSettings Settings(int slot)
         {
-            return Row(slot)?.GetMeterTestSettings();
+            return this.Row(slot)?.GetMeterTestSettings();
         }
 
+        /// <summary>
+        /// Ends the rows' checks as Kill does before the rows are disposed.
+        /// </summary>
         protected override void Dispose(bool disposing)
         {
+            this.Stop.Cancel();
             if (disposing && components != null)
             {
                 components.Dispose();
             }
-            batch.Dispose();
+            this.batch.Dispose();
             base.Dispose(disposing);
-        }
-
-        private void InitializeComponent()
-        {
-            components = new Container();
-            pnlRows = new FlowLayoutPanel();
-            btnStart = new Button();
-            SuspendLayout();
-            pnlRows.AutoScroll = true;
-            pnlRows.Dock = DockStyle.Fill;
-            pnlRows.FlowDirection = FlowDirection.TopDown;
-            pnlRows.Name = "pnlRows";
-            pnlRows.WrapContents = false;
-            btnStart.Dock = DockStyle.Bottom;
-            btnStart.Name = "btnStart";
-            btnStart.Size = new Size(530, 30);
-            btnStart.Text = "Start";
-            btnStart.UseVisualStyleBackColor = true;
-            btnStart.Click += new EventHandler(btnStart_Click);
-            AutoScaleDimensions = new SizeF(6f, 13f);
-            AutoScaleMode = AutoScaleMode.Font;
-            Controls.Add(pnlRows);
-            Controls.Add(btnStart);
-            Name = "ctlTestBench";
-            Size = new Size(540, 420);
-            ResumeLayout(false);
         }
     }
 }

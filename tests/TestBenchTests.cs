@@ -29,11 +29,14 @@ public class TestBenchTests
             Assert.Equal(Color.FromArgb(239, 83, 80), bench.Controls.Find("lblLogin", true)[2].BackColor);
             Assert.Equal("J23000101", host.GetSlotSerialNr(1));
             Assert.Equal("-", host.GetSlotSerialNr(2));
-            // slot 1 had a calibration run but no pre-adjustment; slot 2's meter is unknown
+            // slot 1 had a calibration run but no pre-adjustment; slot 2's meter is unknown, slot 3 empty
             Assert.True(host.GetPreAdjustment(1));
             Assert.False(host.GetSlotFlowAdjustment(1));
-            Assert.True(host.GetPreAdjustment(2));
-            Assert.True(host.GetSlotFlowAdjustment(2));
+            Assert.False(host.GetPreAdjustment(2));
+            Assert.False(host.GetSlotFlowAdjustment(2));
+            Assert.False(host.GetPreAdjustment(3));
+            Assert.False(host.GetSlotFlowAdjustment(3));
+            Assert.False(host.GetSlotFlowAdjustmentAny());
             Assert.Equal(0.35m, host.GetFlowAdjustmentTarget(2));
             Assert.True(host.GetFlowTesting(1));
             Assert.False(host.GetFlowTesting(3));
@@ -53,6 +56,22 @@ public class TestBenchTests
             Assert.False(host.GetWatingForDecision());
             Assert.True(host.GetDirectStart());
             host.Kill();
+        }
+    }
+
+    [Fact]
+    public void DisposingEndsTheRowsChecks()
+    {
+        Ui.StartServices();
+        var bench = new ctlTestBench();
+        using (Ui.Show(bench))
+        {
+            ICtlTestBench host = bench;
+            host.Init(3, 7, 42, false);
+            Ui.Pump(1000);
+            host.Dispose();
+            // a row's check left running ends about 12 s after Init in an error box
+            Assert.False(Ui.WaitUntil(() => Application.OpenForms.Cast<Form>().Any(f => f.Text == "Error on check meter is ready"), 15));
         }
     }
 }
