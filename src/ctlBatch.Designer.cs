@@ -33,6 +33,7 @@ namespace PelmeZa
             this.label1 = new System.Windows.Forms.Label();
             this.pgbEndTime = new System.Windows.Forms.ProgressBar();
             this.timStateMachine = new System.Windows.Forms.Timer(this.components);
+            this.RefreshTimerWatch = new System.Windows.Forms.Timer(this.components);
             ((System.ComponentModel.ISupportInitialize)(this.dgvBatch)).BeginInit();
             this.pnlCalibration.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.nudFactor)).BeginInit();
@@ -299,6 +300,11 @@ namespace PelmeZa
             this.timStateMachine.Interval = 500;
             this.timStateMachine.Tick += new System.EventHandler(this.timStateMachine_Tick);
             // 
+            // RefreshTimerWatch
+            // 
+            this.RefreshTimerWatch.Enabled = true;
+            this.RefreshTimerWatch.Tick += new System.EventHandler(this.RefreshTimerWatch_Tick);
+            // 
             // ctlBatch
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
@@ -357,5 +363,6 @@ namespace PelmeZa
         private System.Windows.Forms.Label label1;
         private System.Windows.Forms.ProgressBar pgbEndTime;
         private System.Windows.Forms.Timer timStateMachine;
+        private System.Windows.Forms.Timer RefreshTimerWatch;
     }
 }

@@ -659,17 +659,19 @@ namespace PelmeZa
                                             {
                                                 // Flow state is derived from IsValid. All valid
                                                 // gives OnlyValid, all invalid gives OnlyInvalid,
-                                                // and both kinds give Mixed.
-                                                if (FlowRecords.Any() && FlowState != MeterReadyResults.MixedInvalidRecords)
+                                                // and both kinds give Mixed, which stays Mixed for
+                                                // the rest of the pass.
+                                                if (FlowRecords.Any())
                                                 {
-                                                    //Invalid + Valid is handled in  the "Else" Branch
-                                                    if (FlowRecords.All(a => a.IsValid))
-                                                        FlowState = MeterReadyResults.OnlyValidRecords;
-                                                    else if (FlowRecords.All(a => !a.IsValid))
-                                                        FlowState = MeterReadyResults.OnlyInvalidRecords;
-                                                    else
-                                                        FlowState = MeterReadyResults.MixedInvalidRecords;
-
+                                                    if (FlowState != MeterReadyResults.MixedInvalidRecords)
+                                                    {
+                                                        if (FlowRecords.All(a => a.IsValid))
+                                                            FlowState = MeterReadyResults.OnlyValidRecords;
+                                                        else if (FlowRecords.All(a => !a.IsValid))
+                                                            FlowState = MeterReadyResults.OnlyInvalidRecords;
+                                                        else
+                                                            FlowState = MeterReadyResults.MixedInvalidRecords;
+                                                    }
                                                 }
                                                 else
                                                 {

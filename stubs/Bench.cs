@@ -35,6 +35,8 @@ namespace Jaltelio.Common.Hardware.Interfaces.Ports.PortCore
         /// <summary>Streamed records that are invalid: 0 the flow records, 1..3 the paths.</summary>
         public int[] InvalidPaths { get; set; } = new int[0];
         public bool NoRecords { get; set; }
+        /// <summary>Every other streamed flow record is invalid.</summary>
+        public bool MixedFlowRecords { get; set; }
     }
 }
 

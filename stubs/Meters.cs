@@ -461,11 +461,13 @@ namespace Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisCore
             {
                 return;
             }
+            var flowRecords = 0;
             streaming = new Thread(() =>
             {
                 while (!disposed)
                 {
-                    StreamingProtocol.Decoded(new FlowDataEventArgs { NewData = new FlowTestRecord { IsValid = !Config.InvalidPaths.Contains(0) } });
+                    var mixedInvalid = Config.MixedFlowRecords && flowRecords++ % 2 == 1;
+                    StreamingProtocol.Decoded(new FlowDataEventArgs { NewData = new FlowTestRecord { IsValid = !Config.InvalidPaths.Contains(0) && !mixedInvalid } });
                     for (int channel = 1; channel <= 3; channel++)
                     {
                         StreamingProtocol.Decoded(new CalibDataEventArgs { CalibChl = new CalibrationRecord { Channel = channel, Validation = Config.InvalidPaths.Contains(channel) ? 1 : 0 } });

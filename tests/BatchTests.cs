@@ -1,3 +1,4 @@
+using System;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
@@ -24,11 +25,12 @@ public class BatchTests
         return batch;
     }
 
-    internal static void Measure(ICtlBatch host)
+    internal static void Measure(ICtlBatch host, Action betweenInfos = null)
     {
         host.StartMeasurement();
         Assert.True(Ui.WaitUntil(host.MeasurementIsActive));
         host.SetBatchInfos(2.5, RefTimeS / 2, 2.5, 50, 0, 50, "1s");
+        betweenInfos?.Invoke();
         host.SetBatchInfos(2.5, RefTimeS, 2.5, 100, 0, 0, "1s");
         host.StopMeasurement();
         Assert.True(Ui.WaitUntil(host.MeasurementIsCompleted));
@@ -53,7 +55,16 @@ public class BatchTests
         Assert.False(host.MeasurementIsActive());
         host.SetErrorFrame(1, 0.5);
         host.SetErrorFrame(4, 0.5);
-        Measure(host);
+        // the refresh bar shows the time since the last update
+        var refresh = Ui.Find<ProgressBar>(batch, "pgbUpdate");
+        Measure(host, () =>
+        {
+            Ui.Pump(300);
+            var value = refresh.Value;
+            Ui.Pump(500);
+            Assert.True(refresh.Visible);
+            Assert.True(refresh.Value > value);
+        });
 
         var result = host.GetResults(1, 0, RefVolume, RefTimeS);
         Assert.Equal(RefVolume * 1.004, result.GetDutVolumeCm(), 9);

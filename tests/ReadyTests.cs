@@ -1,8 +1,10 @@
 using System.Drawing;
+using System.Reflection;
 using System.Windows.Forms;
 using BenchStandIn;
 using Jaltelio.Common.Hardware.WaterMeter.Genesis.Registers;
 using PelmeZa;
+using PelmeZa.Enums;
 using Xunit;
 
 public class ReadyTests
@@ -60,6 +62,33 @@ public class ReadyTests
             Assert.True(Ui.WaitUntil(() => Done(invalidPath, out pcbId, out serial, out preadjustment, out warnings, out lut)));
             Assert.True(warnings);
             Assert.Equal(ErrorColor, Ui.Find<Label>(noMeter, "lblLogin").BackColor);
+        }
+    }
+
+    [Fact]
+    public void MixedFlowRecordsShowOrange()
+    {
+        Ui.StartServices();
+        var panel = new FlowLayoutPanel();
+        using (Ui.Show(panel))
+        {
+            var mixed = Started(11, panel);
+            // the flow state that the Display label shows at the end, watched while the check runs
+            var flowState = typeof(ctlCRdy).GetField("FlowState", BindingFlags.NonPublic | BindingFlags.Instance);
+            bool wasMixed = false, flipped = false;
+            string pcbId = null, serial = null, lut = null;
+            bool preadjustment = false, warnings = false;
+            Assert.True(Ui.WaitUntil(() =>
+            {
+                var state = (MeterReadyResults)flowState.GetValue(mixed);
+                flipped |= wasMixed && state != MeterReadyResults.MixedInvalidRecords;
+                wasMixed |= state == MeterReadyResults.MixedInvalidRecords;
+                return Done(mixed, out pcbId, out serial, out preadjustment, out warnings, out lut);
+            }));
+            Assert.True(wasMixed);
+            Assert.False(flipped);
+            Assert.True(warnings);
+            Assert.Equal(Color.Orange, Ui.Find<Label>(mixed, "lblDataDisplay").BackColor);
         }
     }
 
