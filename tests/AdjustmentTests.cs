@@ -75,14 +75,14 @@ public class AdjustmentTests
         Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
         try
         {
-            var batch = Adjusted(1, 10);
+            var batch = Adjusted(2, 10);
             ICtlBatch host = batch;
             host.StartStoreCalibration(RefVolume, RefTimeS);
             Ui.Find<Button>(batch, "btnPlus01").PerformClick();
             Ui.Find<Button>(batch, "btnOk").PerformClick();
             Assert.True(Ui.WaitUntil(() => host.GetCalibrationIsDone() != LegacyCalibrationResult.Pending));
             Assert.Equal(LegacyCalibrationResult.Good, host.GetCalibrationIsDone());
-            Assert.Equal(1.001 / 1.004, SimulatedBench.GetCalibFactor(1), 9);
+            Assert.Equal(1.001 / 1.001, SimulatedBench.GetCalibFactor(2), 9);
             Assert.Equal(1.001 / 1.002, SimulatedBench.GetCalibFactor(10), 9);
             batch.Parent.Dispose();
         }
