@@ -109,7 +109,6 @@ namespace PelmeZa
 
         public void Kill()
         {
-            this.Stop.Cancel();
             this.Dispose();
         }
 
@@ -205,7 +204,7 @@ namespace PelmeZa
         }
 
         /// <summary>
-        /// Ends the rows' checks as Kill does before the rows are disposed.
+        /// Ends the rows' checks before the rows are disposed.
         /// </summary>
         protected override void Dispose(bool disposing)
         {

@@ -13,7 +13,7 @@ public class AdjustmentTests
 {
     const double RefTimeS = 36, RefVolume = 0.025, Target = 0.35;
 
-    /// <summary>Slots 1..10 of the sample bench after the measurement; slot 6 holds its MagFlux meter.</summary>
+    /// <summary>The given slots of the sample bench, measured for an adjustment; slot 6 holds its MagFlux meter.</summary>
     static ctlBatch Adjusted(params int[] slots)
     {
         ITstCont setup = new TstContHlp();
