@@ -82,6 +82,8 @@ public class AdjustmentTests
             Ui.Find<Button>(batch, "btnOk").PerformClick();
             Assert.True(Ui.WaitUntil(() => host.GetCalibrationIsDone() != LegacyCalibrationResult.Pending));
             Assert.Equal(LegacyCalibrationResult.Good, host.GetCalibrationIsDone());
+            Assert.Equal(LegacyCalibrationResult.Good, host.GetCalibrationResult(2));
+            Assert.Equal(LegacyCalibrationResult.Good, host.GetCalibrationResult(10));
             Assert.Equal(1.001 / 1.001, SimulatedBench.GetCalibFactor(2), 9);
             Assert.Equal(1.001 / 1.002, SimulatedBench.GetCalibFactor(10), 9);
             batch.Parent.Dispose();
