@@ -160,7 +160,7 @@ namespace PelmeZa
             }
             // The file must hold a JSON array of SlotConfig. Temperature-module slots go to
             // TempMeters and every other type goes to Meters.
-            SlotConfig[] slotConfig = JsonConvert.DeserializeObject<SlotConfig[]>(new StreamReader(path).ReadToEnd());
+            SlotConfig[] slotConfig = JsonConvert.DeserializeObject<SlotConfig[]>(File.ReadAllText(path));
             foreach (var item in slotConfig)
             {
                 if (item.Type == SlotType.TempModule)
@@ -288,14 +288,15 @@ namespace PelmeZa
             try
             {
                 _logger.Info("Start Action");
-                // In eRegister mode, every slot flagged for pre-adjustment is enabled again, this
-                // time without the serial-number filter. Then the wrapped control's automatic run
-                // starts.
+                // In eRegister mode, every slot flagged for pre-adjustment with a real serial
+                // number is enabled again, as in preparation. Then the wrapped control's automatic
+                // run starts.
                 if (Mode == MeterTypes.eRegister)
                 {
                     foreach (MeterTestSettings MeterSettings in TestsetuptContainer?.meterTestSettings)
                     {
-                        if (MeterSettings != null && MeterSettings.PreAdjustment)
+                        if (MeterSettings != null && MeterSettings.PreAdjustment
+                            && !string.IsNullOrEmpty(MeterSettings.SerialNr) && MeterSettings.SerialNr != "-")
                             wrappedControl.EnableMeter(MeterSettings.Slot, true, MeterSettings.SerialNr);
                     }
                     wrappedControl.TestRunNumber = TestsetuptContainer?.TestRunNumber ?? 0;
@@ -312,15 +313,17 @@ namespace PelmeZa
                     // building and starting the task.
                     Task task = new Task(() =>
                     {
-
+                      try
+                      {
                         foreach (MeterTestSettings MeterSettings in TestsetuptContainer?.meterTestSettings)
                         {
                             try
                             {
-                                // Only slots flagged for pre-adjustment whose type is MagFlux are
-                                // set up. A slot that fails setup is reported and skipped, and the
-                                // batch goes on with the rest.
-                                if (MeterSettings != null && MeterSettings.PreAdjustment && MeterSettings.meterType == MeterTypes.MagFlux)
+                                // Only slots flagged for pre-adjustment whose type is MagFlux and
+                                // that have a real serial number are set up. A slot that fails
+                                // setup is reported and skipped, and the batch goes on with the rest.
+                                if (MeterSettings != null && MeterSettings.PreAdjustment && MeterSettings.meterType == MeterTypes.MagFlux
+                                    && !string.IsNullOrEmpty(MeterSettings.SerialNr) && MeterSettings.SerialNr != "-")
                                 {
                                     var magFluxMeter = new MagFluxMeter();
                                     magFluxMeter.SetupFromConfigFile(MeterSettings.Slot, true);
@@ -337,11 +340,10 @@ namespace PelmeZa
                         }
                         batch.MetersStartMeasurement();
                         int count = TestsetuptContainer.meterTestSettings.Count();
-                        // The results array is replaced with a fixed 10 entries, whatever
-                        // slotCount was used in preparation. A meter whose Slot is above 10 or
-                        // below 1 throws here, and the inner catch only reports it in a message
-                        // box.
-                        TestsetuptContainer.meterTestResults = new MeterTestResults[10];
+                        // The results array is replaced with one entry per settings entry. A
+                        // meter whose Slot lies outside them throws below, and the inner catch
+                        // only reports it in a message box.
+                        TestsetuptContainer.meterTestResults = new MeterTestResults[count];
                         int delayInS = TestsetuptContainer.DelayInSBeforStart;
                         wrappedControl.StatusLabel($"MagFlux Zeroflow is running for {delayInS}");
 
@@ -420,14 +422,17 @@ namespace PelmeZa
                             _logger.Fatal(ex);
                             MessageBox.Show(ex.Message);
                         }
+                      }
+                      finally
+                      {
                         batch.Dispose();
+                      }
                     });
-                    // The continuation runs whether the task finishes or faults, so the host
-                    // always sees IsDone at the end, never IsOnError, even when meter setup or
-                    // result reading failed.
+                    // The continuation runs whether the task finishes or faults; a faulted task
+                    // (e.g. the start of the measurement threw) ends in IsOnError.
                     task.ContinueWith(r =>
                     {
-                        pollingAction = PollingAction.IsDone;
+                        pollingAction = r.IsFaulted ? PollingAction.IsOnError : PollingAction.IsDone;
                     });
                     task.Start();
                 }

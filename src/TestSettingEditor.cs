@@ -81,7 +81,9 @@ namespace PelmeZa
             cbTempSource.SelectedItem = tempSouce;
             //Preadjustment
 
-            mainSettingContainer.PreAdjustmentSettingsContainer = new PreAdjustmentSettingsContainer(3, null, "de-DE", null, OrderData.MeterSize.LND_2_5, 35d, 15d, 1d, 6, 0.5, true, true, 12, 32, 7, 5, 35, 6, true, 650, 200, 300, 60, 9000, 2, 3, 10);
+            // Defaults only for a container that holds no pre-adjustment settings of its own.
+            if (mainSettingContainer.PreAdjustmentSettingsContainer == null)
+                mainSettingContainer.PreAdjustmentSettingsContainer = new PreAdjustmentSettingsContainer(3, null, "de-DE", null, OrderData.MeterSize.LND_2_5, 35d, 15d, 1d, 6, 0.5, true, true, 12, 32, 7, 5, 35, 6, true, 650, 200, 300, 60, 9000, 2, 3, 10);
 
             // The enum's GetHashCode returns its underlying integer, so the service receives the
             // numeric meter size, not its name.
@@ -89,8 +91,9 @@ namespace PelmeZa
             var tmpPreAdjustmentJusttage = LocalWebRequest.GetRequest(
                 requestUrlPreAdjustmentJusttage, timeout: 2000, customHeader: null, false);
             // The service reply is read as register name to unsigned value pairs, one grid row
-            // each.
+            // each; the rows of an earlier call are cleared first.
             var settingsJusttage = JsonConvert.DeserializeObject<Dictionary<string, uint>>(tmpPreAdjustmentJusttage);
+            dataGridView2.Rows.Clear();
             foreach (KeyValuePair<string, uint> setting in settingsJusttage)
             {
                 dataGridView2.Rows.Add(setting.Key, setting.Value);

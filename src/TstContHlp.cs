@@ -397,8 +397,7 @@ namespace PelmeZa
         }
 
         /// <summary>
-        /// The array gets 12 entries, but the range check allows up to 13, so slot 13 fails only
-        /// when the array is indexed.
+        /// The array gets 13 entries, one for each slot the range check allows.
         /// </summary>
         void HanldWrongInputMeters(int Slot)
         {
@@ -406,7 +405,7 @@ namespace PelmeZa
 
             if (testSetup.meterTestSettings == null)
             {
-                testSetup.meterTestSettings = new MeterTestSettings[12];
+                testSetup.meterTestSettings = new MeterTestSettings[13];
             }
 
             // The exception text is German for "invalid mounting slot".

@@ -194,10 +194,14 @@ namespace PelmeZa
                     Task.Factory.StartNew(() => StartMeasurement_Internal())
                     .ContinueWith(r => {
                         // MeasurementActive is set only after every meter task has finished
-                        // starting; until then MeasurementIsActive returns false.
-                        _currentState = r.Result
-                        ? BatchState.MeasurementActive
-                        : BatchState.Error;
+                        // starting; until then MeasurementIsActive returns false. A stop the
+                        // caller requested meanwhile is kept.
+                        if (_currentState == BatchState.StartMesurement)
+                        {
+                            _currentState = r.Result
+                            ? BatchState.MeasurementActive
+                            : BatchState.Error;
+                        }
                     });
                     break;
                 case BatchState.StopMesurement:
@@ -926,7 +930,7 @@ namespace PelmeZa
         {
             try
             {
-                this.grbInfo.Controls.Clear();
+                while (this.grbInfo.Controls.Count > 0) { this.grbInfo.Controls[0].Dispose(); }
                 this.labelValueCollection.Clear();
                 this.MeterDn = string.Empty;
                 this.RefPulseValence = 0;
@@ -1125,7 +1129,9 @@ namespace PelmeZa
             try
             {
                 _logger.Trace($"PrepareBatch ControlSrt : {ControlSrt} ");
-                // Each call starts an empty batch in place of the previous one.
+                // Each call starts an empty batch in place of the previous one, which is released.
+                this.batch?.DisposeTestBench();
+                this.batch?.Dispose();
                 this.batch = new MeterBatch("");
                 this._useRequest = true;
                 this._rawLogging = true;
@@ -1271,6 +1277,7 @@ namespace PelmeZa
                     var meter = new GenesisMeter();
                     meter.SerialNumber = serialNumber;
                     meter.CurrentActionText = "FlowTest";
+                    meter.SkipPreparationForTestBench = SkipPrepearation;
                     meter.SetupFromConfigFile(slot, false, this._useRequest,true);
                     meter.LogRawData(_rawLogging);
                     meter.EnableAutoLogon();
@@ -1455,7 +1462,8 @@ namespace PelmeZa
                     }
                     if (!Succeed)
                     {
-                        if (Meter is GenesisMeter genesisMeter && genesisMeter.IsLoggedOn)
+                        // A meter that is not logged on is logged in first, so its register can be read.
+                        if (Meter is GenesisMeter genesisMeter && (genesisMeter.IsLoggedOn || genesisMeter.Login()))
                         {
                             var errorstate = ByteStyler.ToString(genesisMeter.ReadRegister(Register.Genesisflow.TriggerIdle));
                             // A failed run gets the other code only when the register text does
@@ -1960,8 +1968,8 @@ namespace PelmeZa
                     else
                     {
                         this._logger.Warn($"No TestSetupContainer found ({this.TestSetupContainer != null})" +
-                            $" or no MeterTestsetting found ({this.TestSetupContainer.meterTestSettings != null})" +
-                            $" or no Testsettings for Slot {Slot} found ({this.TestSetupContainer.meterTestSettings.Any(ts => ts != null && ts.Slot == Slot)}) ");
+                            $" or no MeterTestsetting found ({this.TestSetupContainer?.meterTestSettings != null})" +
+                            $" or no Testsettings for Slot {Slot} found ({this.TestSetupContainer?.meterTestSettings?.Any(ts => ts != null && ts.Slot == Slot) == true}) ");
                     }
                 }
                 catch (Exception e)

@@ -3,6 +3,7 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using BenchStandIn;
+using Jaltelio.Common.Hardware.WaterMeter.Genesis.GenesisCore;
 using Jaltelio.Common.Hardware.WaterMeter.Genesis.Registers;
 using PelmeZa;
 using Xunit;
@@ -99,6 +100,29 @@ public class BatchTests
         var notInBatch = host.GetResults(2, 0, RefVolume, RefTimeS);
         Assert.Equal(0, notInBatch.GetDutVolumeCm());
         Assert.Equal(0, notInBatch.GetTimeS());
+        batch.Parent.Dispose();
+    }
+
+    [Fact]
+    public void MeterAddedByTheHostWithoutSlotSettings()
+    {
+        Ui.StartServices();
+        var batch = new ctlBatch();
+        Ui.Show(batch);
+        ICtlBatch host = batch;
+        // a container before any per-slot setting: its JSON text is taken as it is
+        host.SetTestSetupContainer(new TstContHlp().GetContainer());
+        host.PrepareBatch("JustToCheckUpdate");
+        batch.AddMeter("J23000101", 1, true);
+        Assert.True(Ui.WaitUntil(() => !host.IsBusy()));
+        Assert.Equal(RefVolume * 1.004, host.GetResults(1, 0, RefVolume, RefTimeS).GetDutVolumeCm(), 9);
+
+        // a failed meter whose session has ended gets the failure code, not the success code
+        SimulatedBench.WriteRegister(1, Register.Genesisflow.TriggerIdle.Name, new byte[4]);
+        ((GenesisMeter)batch.batch.GetMeter(1)).Logout();
+        host.MeterDone(1, false);
+        Assert.True(Ui.WaitUntil(() => !host.IsBusy()));
+        Assert.Equal(new byte[] { 0, 0, 0xFF, 0x55 }, SimulatedBench.ReadRegister(1, Register.Genesisflow.TriggerIdle.Name));
         batch.Parent.Dispose();
     }
 }

@@ -51,11 +51,14 @@ public class PreAdjustmentTests
         setup.SetMeterTestSettings(1, "J23000101", false, 0, true, true, false, false, false, false);
         setup.SetMeterTestSettings(4, "J23000104", false, 0, true, true, false, false, false, false);
         setup.SetMeterTestSettings(3, "J23000103", false, 0, true, true, false, false, false, false);
+        // an unused slot ("-") stays out of the run, though its meter would pass
+        setup.SetMeterTestSettings(2, "-", false, 0, true, true, false, false, false, false);
         var seen = Run(setup, out ICtlPreadjustment done);
         Assert.Equal(new[] { PollingAction.DoFlush, PollingAction.RequestTemp, PollingAction.IsDone }, seen.ToArray());
         Assert.True(done.GetMeterIsDone(1));
         Assert.True(done.GetMeterIsDone(4));
         Assert.False(done.GetMeterIsDone(3));
+        Assert.False(done.GetMeterIsDone(2));
     }
 
     [Fact]

@@ -2,6 +2,7 @@ using System.Linq;
 using System.Windows.Forms;
 using Jaltelio.Common.Logic.ProductionOrderCore.OrderData;
 using PelmeZa;
+using PelmeZa.DataPackage;
 using PelmeZa.Enums;
 using Xunit;
 
@@ -41,6 +42,13 @@ public class SettingEditorTests
             Assert.Equal(2, Ui.Find<NumericUpDown>(editor, "nUD_Settings_AmplitudeActivityCheckInterval").Value);
             Assert.Equal(0.5m, Ui.Find<NumericUpDown>(editor, "nUD_SettingsTempMonitorDeviation").Value);
             Assert.Equal(650, Ui.Find<NumericUpDown>(editor, "nUD_Settings_ZeroflowOffsetTestUpperLimit").Value);
+
+            // shown again: the container keeps its pre-adjustment settings, the grid its three rows
+            var container = (TestSetupContainer)setup.GetContainer();
+            var preAdjustment = container.PreAdjustmentSettingsContainer;
+            editor.SetContainer(setup);
+            Assert.Same(preAdjustment, container.PreAdjustmentSettingsContainer);
+            Assert.Equal(3, Ui.Find<DataGridView>(editor, "dataGridView2").Rows.Cast<DataGridViewRow>().Count(r => !r.IsNewRow));
         }
     }
 }

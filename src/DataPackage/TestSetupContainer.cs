@@ -99,9 +99,8 @@ namespace PelmeZa.DataPackage
             builder.AppendLine($"AllChanelsRequired={AllChanelsRequired}");
             builder.AppendLine($"ProductionMode={ProductionMode}");
 
-            // Throws when meterTestSettings is still null, which is the case until the first
-            // per-slot setting is made.
-            foreach (var m in meterTestSettings)
+            // meterTestSettings is still null until the first per-slot setting is made.
+            foreach (var m in meterTestSettings ?? new MeterTestSettings[0])
             {
                 if (m != null)
                 {
