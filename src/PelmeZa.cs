@@ -17,11 +17,13 @@ namespace PelmeZa
 	internal class easyBatch
 	{
 		private MeterBatch mb;
+		private bool rawLogging;
 		public void PrepareBatch(bool useRequest, bool rawLogging)
 		{
 			// Replaces any earlier batch, so meters added before this call are no longer part of
 			// the batch.
 			mb = new MeterBatch("");
+			this.rawLogging = rawLogging;
 		}
 
 		public void AddMeter(string serialNumber, int slot)
@@ -34,7 +36,7 @@ namespace PelmeZa
 			// holds meters that are already set up.
 			gmeter.SetupFromConfigFile(slot, true);
 
-			gmeter.LogRawData(false);
+			gmeter.LogRawData(rawLogging);
 
 			mb.AddMeter(gmeter);
 
@@ -115,7 +117,8 @@ namespace PelmeZa
 		// remove old values from the tableLayoutPanel (except the heading)
 		public void ClearComponent()
 		{
-			BeginInvoke(new Action(() =>
+			// Before the panel has a window handle the cells are changed right away.
+			RunOnPanelThread(new Action(() =>
 			{
 				// Removes the cells below the heading row 0, and their rows.
 				for (int i = Controls.Count - 1; i >= 0; i--)
@@ -130,6 +133,11 @@ namespace PelmeZa
 					RowStyles.RemoveAt(1);
 				}
 			}));
+		}
+
+		private void RunOnPanelThread(Action action)
+		{
+			if (IsHandleCreated) { BeginInvoke(action); } else { action(); }
 		}
 
 		/// <summary>
@@ -188,10 +196,10 @@ namespace PelmeZa
 		/// </summary>
 		private void UpdateComponent()
 		{
-			// The table is rebuilt through BeginInvoke so that controls are only changed on the
-			// thread that owns the panel; the earlier rows are cleared first.
+			// Once the panel has a handle, the table is rebuilt through BeginInvoke so that controls
+			// are only changed on the thread that owns the panel; the earlier rows are cleared first.
 			ClearComponent();
-			BeginInvoke(new Action(() =>
+			RunOnPanelThread(new Action(() =>
 			{
 
 				foreach (KeyValuePair<int, Meter> meter in meters)

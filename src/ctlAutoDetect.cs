@@ -47,7 +47,7 @@ namespace PelmeZa
       int num = getSlotIndex(Slot);
       // Returns empty for an unknown slot, before any search, or when no mapping was found for the
       // slot.
-      if (num == -1 || slotSerialNumbers.Length <= num || slotSerialNumbers[num] == null)
+      if (num == -1 || slotSerialNumbers == null || slotSerialNumbers.Length <= num || slotSerialNumbers[num] == null)
       {
         _logger.Info(string.Format("GetSerialNumber for slot {0} return Empty", Slot));
         return string.Empty;
@@ -152,12 +152,13 @@ namespace PelmeZa
     }
 
     /// <summary>
-    /// Returns the array position of a slot number, or -1 if the slot is unknown.
+    /// Returns the array position of a slot number, or -1 if the slot is unknown (every slot before
+    /// Init).
     /// </summary>
     private int getSlotIndex(int Slot)
     {
       int num = 0;
-      foreach (int num2 in slots)
+      foreach (int num2 in slots ?? new int[0])
       {
         if (Slot == num2)
         {
@@ -176,6 +177,12 @@ namespace PelmeZa
       if (slots == null)
       {
         _logger.Info("search was not initialized");
+        // The buttons that Start disabled are enabled again.
+        Invoke(new Action(() =>
+        {
+          btnSearch.Enabled = true;
+          btnTake.Enabled = true;
+        } ));
         throw new ApplicationException("Not Init");
       }
 

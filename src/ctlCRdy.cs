@@ -426,6 +426,12 @@ namespace PelmeZa
 
         public void LedOff()
         {
+            // Like Start, LedOff does nothing while a run on this slot is busy.
+            if (isBusy)
+            {
+                return;
+            }
+            isBusy = true;
             this.BackColor = Color.LightYellow;
 
             Task task = new Task(() =>
@@ -505,6 +511,7 @@ namespace PelmeZa
                         catch (Exception)
                         {
                             this.PcbId = "";
+                            changeCurrentSlotState(TaskState.Fatal);
                             DetectIsDone = true;
                             return;
                         }
@@ -527,10 +534,11 @@ namespace PelmeZa
 
         public void Start(bool forceDisplayClear)
         {
-            // A run that is already busy ignores further Start calls. isBusy is set only inside
-            // the task, after the meter setup.
+            // A run that is already busy ignores further Start calls. isBusy is set before the
+            // task starts.
             if (isBusy == false)
             {
+                isBusy = true;
                 DetectIsDone = false;
 
                 this.BackColor = Color.LightYellow;
@@ -743,8 +751,9 @@ namespace PelmeZa
                             catch (Exception e)
                             {
                                 // Any exception during detection clears PcbId, so GetAllInfos
-                                // afterwards returns true with empty outputs.
+                                // afterwards returns true with empty outputs, and shows Fatal.
                                 this.PcbId = "";
+                                changeCurrentSlotState(TaskState.Fatal);
                                 DetectIsDone = true;
                                 return;
                             }

@@ -380,7 +380,8 @@ namespace PelmeZa
 
 
         /// <summary>
-        /// One check pass per call. A call while isBusy is set does nothing. The pass moves the row
+        /// One check pass per call. A call while isBusy is set does nothing; isBusy is set before
+        /// the pass starts. The pass moves the row
         /// through login, LED and measurement. It streams records for a few seconds and reduces
         /// them to a final TaskState.
         /// </summary>
@@ -388,6 +389,7 @@ namespace PelmeZa
         {
             if (!this.isBusy)
             {
+                this.isBusy = true;
                 Task task = new Task(() =>
                 {
 
@@ -414,10 +416,10 @@ namespace PelmeZa
                     this.isBusy = true;
                     this.setMeterInfo("-", null, null);
 
-                    if (ctlCancellationToken.IsCancellationRequested) { return; }
-
                     try
                     {
+                        if (ctlCancellationToken.IsCancellationRequested) { return; }
+
                         if (this.currentState == TaskState.Fatal)
                         {
                             return;

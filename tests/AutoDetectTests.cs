@@ -12,7 +12,11 @@ public class AutoDetectTests
         using (Ui.Show(detect))
         {
             ICtlAutoDetect host = detect;
+            // empty before Init and before any search
+            Assert.Equal("", host.GetSerialNumber(1));
+            Assert.Equal("", host.GetErrorText(1));
             host.Init(3);
+            Assert.Equal("", host.GetSerialNumber(1));
             host.Start();
             var take = Ui.Find<Button>(detect, "btnTake");
             Assert.True(Ui.WaitUntil(() => take.Enabled));

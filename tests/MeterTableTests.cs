@@ -18,9 +18,10 @@ public class MeterTableTests
     public void TableShowsOneRowPerStoredMeter()
     {
         var table = new MeterTable();
+        // the first meter comes before the panel has a window handle
+        table.AddMeter(1, 4097, "J23000101");
         using (Ui.Show(table))
         {
-            table.AddMeter(1, 4097, "J23000101");
             table.AddMeter(2, 4098, "J23000102");
             Ui.Pump(300);
             Assert.Equal(new[] { "0:1|1:4097|2:J23000101", "0:2|1:4098|2:J23000102" }, Rows(table).OrderBy(r => r));

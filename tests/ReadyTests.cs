@@ -93,6 +93,27 @@ public class ReadyTests
     }
 
     [Fact]
+    public void ClicksDuringARunStartNothing()
+    {
+        Ui.StartServices();
+        var panel = new FlowLayoutPanel();
+        using (Ui.Show(panel))
+        {
+            SimulatedBench.WriteRegister(1, Register.Genesisflow.TriggerIdle.Name, new byte[] { 0, 0, 0x55, 0x55 });
+            SimulatedBench.WriteRegister(1, Register.Genesisflow.LedMode.Name, new byte[] { 0, 0, 0, 1 });
+            var ready = Started(1, panel);
+            // the operator clicks the Display label (a run that clears the display), then the LED label
+            ready.Start(true);
+            ready.LedOff();
+            string pcbId = null, serial = null, lut = null;
+            bool preadjustment = false, warnings = true;
+            Assert.True(Ui.WaitUntil(() => Done(ready, out pcbId, out serial, out preadjustment, out warnings, out lut)));
+            Assert.Equal(new byte[] { 0, 0, 0x55, 0x55 }, SimulatedBench.ReadRegister(1, Register.Genesisflow.TriggerIdle.Name));
+            Assert.Equal(new byte[] { 0, 0, 0, 1 }, SimulatedBench.ReadRegister(1, Register.Genesisflow.LedMode.Name));
+        }
+    }
+
+    [Fact]
     public void LedOffWritesLedModeAndSampleRate()
     {
         var panel = new FlowLayoutPanel();

@@ -1,6 +1,10 @@
+using System;
 using System.Drawing;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
+using BenchStandIn;
+using Jaltelio.Common.Hardware.WaterMeter.Genesis.Registers;
 using PelmeZa;
 using PelmeZa.DataPackage;
 using Xunit;
@@ -17,7 +21,11 @@ public class TestBenchTests
         using (Ui.Show(bench))
         {
             ICtlTestBench host = bench;
+            SimulatedBench.WriteRegister(1, Register.Genesisflow.TriggerIdle.Name, new byte[] { 0, 0, 0x55, 0x55 });
             host.Init(3, 7, 42, false);
+            // the operator clicks row 1's Display label while its check runs: no second check
+            typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(bench.Controls.Find("lblDataDisplay", true)[0], new object[] { EventArgs.Empty });
             var overall = bench.Controls.Find("lblDataOverall", true);
             Assert.True(Ui.WaitUntil(() => overall.Count(l => l.BackColor == DoneColor) == 2));
             Ui.Pump(500);
@@ -26,6 +34,7 @@ public class TestBenchTests
             Assert.True(host.GetSlotPresent(2));
             Assert.False(host.GetSlotPresent(3));
             Assert.Equal(DoneColor, bench.Controls.Find("lblFlowTest", true)[0].BackColor);
+            Assert.Equal(new byte[] { 0, 0, 0x55, 0x55 }, SimulatedBench.ReadRegister(1, Register.Genesisflow.TriggerIdle.Name));
             Assert.Equal(Color.FromArgb(239, 83, 80), bench.Controls.Find("lblLogin", true)[2].BackColor);
             Assert.Equal("J23000101", host.GetSlotSerialNr(1));
             Assert.Equal("-", host.GetSlotSerialNr(2));
