@@ -1301,6 +1301,11 @@ namespace PelmeZa
                 this.TestSetupContainer.meterTestSettings = new MeterTestSettings[10];
                 this.TestSetupContainer.meterTestResults = new MeterTestResults[10];
             }
+            // A container set before any per-slot setting has no settings array yet.
+            if (this.TestSetupContainer.meterTestSettings == null)
+            {
+                this.TestSetupContainer.meterTestSettings = new MeterTestSettings[10];
+            }
 
             // Settings already present for the slot are kept as they are.
             if (!this.TestSetupContainer.meterTestSettings.Any(f => f != null && f.Slot == slot))

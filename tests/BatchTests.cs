@@ -116,6 +116,9 @@ public class BatchTests
         batch.AddMeter("J23000101", 1, true);
         Assert.True(Ui.WaitUntil(() => !host.IsBusy()));
         Assert.Equal(RefVolume * 1.004, host.GetResults(1, 0, RefVolume, RefTimeS).GetDutVolumeCm(), 9);
+        host.AddMeter("J23000104", 4);
+        Assert.True(Ui.WaitUntil(() => !host.IsBusy()));
+        Assert.Equal(RefVolume * 0.994, host.GetResults(4, 0, RefVolume, RefTimeS).GetDutVolumeCm(), 9);
 
         // a failed meter whose session has ended gets the failure code, not the success code
         SimulatedBench.WriteRegister(1, Register.Genesisflow.TriggerIdle.Name, new byte[4]);
