@@ -452,7 +452,6 @@ namespace PelmeZa
                         {
                             changeCurrentSlotState(TaskState.Fatal);
                         }
-                        isBusy = true;
 
                         setMeterInfo("-", null, null);
                         if (CT.IsCancellationRequested)
@@ -562,7 +561,6 @@ namespace PelmeZa
                             {
                                 changeCurrentSlotState(TaskState.Fatal);
                             }
-                            isBusy = true;
 
                             setMeterInfo("-", null, null);
                             if (CT.IsCancellationRequested)

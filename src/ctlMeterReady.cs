@@ -413,7 +413,6 @@ namespace PelmeZa
                         this.changeCurrentSlotState(TaskState.Fatal);
                     }
 
-                    this.isBusy = true;
                     this.setMeterInfo("-", null, null);
 
                     try
