@@ -19,7 +19,7 @@ using Newtonsoft.Json;
 namespace PelmeZa
 {
   [Guid("34DE1F5F-BC96-4A28-9ED3-87C1A3E00920")]
-  [ComSourceInterfaces(typeof (ICtlAutoDetect))]
+  [ComSourceInterfaces(typeof(ICtlAutoDetect))]
   [ComVisible(true)]
   [ClassInterface(ClassInterfaceType.None)]
   public class ctlAutoDetect : UserControl, ICtlAutoDetect, IDisposable
@@ -44,29 +44,29 @@ namespace PelmeZa
 
     public string GetSerialNumber(int Slot)
     {
-      int num = getSlotIndex(Slot);
+      int index = getSlotIndex(Slot);
       // Returns empty for an unknown slot, before any search, or when no mapping was found for the
       // slot.
-      if (num == -1 || slotSerialNumbers == null || slotSerialNumbers.Length <= num || slotSerialNumbers[num] == null)
+      if (index == -1 || slotSerialNumbers == null || slotSerialNumbers.Length <= index || slotSerialNumbers[index] == null)
       {
         _logger.Info(string.Format("GetSerialNumber for slot {0} return Empty", Slot));
         return string.Empty;
       }
 
-      _logger.Info(string.Format("GetSerialNumber for slot {0} return {1}", Slot, slotSerialNumbers[num]));
-      return slotSerialNumbers[num];
+      _logger.Info(string.Format("GetSerialNumber for slot {0} return {1}", Slot, slotSerialNumbers[index]));
+      return slotSerialNumbers[index];
     }
 
     public string GetErrorText(int Slot)
     {
-      int num = getSlotIndex(Slot);
+      int index = getSlotIndex(Slot);
       // Empty for an unknown slot, before any search, or when the last search recorded no error.
-      if (num == -1 || exs == null || exs.Length <= num || exs[num] == null)
+      if (index == -1 || slotErrors == null || slotErrors.Length <= index || slotErrors[index] == null)
       {
         return string.Empty;
       }
 
-      return exs[num].Message;
+      return slotErrors[index].Message;
     }
 
     public void Init(int Slots)
@@ -112,13 +112,12 @@ namespace PelmeZa
     private void UpdateUi()
     {
       var dgvData = new List<object[]>();
-      int[] array = slots;
       // Only slots set by Init are shown; status and error arrays have one entry per slot in the
       // same order.
-      foreach (int num in array)
+      foreach (int slot in slots)
       {
-        string text = slotStatus[getSlotIndex(num)];
-        Exception ex = exs[getSlotIndex(num)];
+        string text = slotStatus[getSlotIndex(slot)];
+        Exception ex = slotErrors[getSlotIndex(slot)];
         if (string.IsNullOrEmpty(text))
         {
           text = "None";
@@ -131,7 +130,7 @@ namespace PelmeZa
 
         dgvData.Add(new object[]
         {
-            num,
+            slot,
             text
         });
       }
@@ -157,15 +156,15 @@ namespace PelmeZa
     /// </summary>
     private int getSlotIndex(int Slot)
     {
-      int num = 0;
-      foreach (int num2 in slots ?? new int[0])
+      int index = 0;
+      foreach (int slot in slots ?? new int[0])
       {
-        if (Slot == num2)
+        if (Slot == slot)
         {
-          return num;
+          return index;
         }
 
-        num++;
+        index++;
       }
 
       return -1;
@@ -187,7 +186,7 @@ namespace PelmeZa
       }
 
       // Results from an earlier search are cleared before a new one begins.
-      exs = new Exception[slots.Length];
+      slotErrors = new Exception[slots.Length];
       slotStatus = new string[slots.Length];
       slotSerialNumbers = new string[slots.Length];
       var list = new List<Task>();
@@ -199,8 +198,8 @@ namespace PelmeZa
       batch = new MeterBatch("");
       // The loop works on a copy, so a concurrent Init replacing slots does not change which slots
       // get set up in this pass.
-      int[] array = slots.Clone() as int[];
-      foreach (int num in array)
+      int[] slotsCopy = slots.Clone() as int[];
+      foreach (int slot in slotsCopy)
       {
         try
         {
@@ -210,15 +209,15 @@ namespace PelmeZa
           }
 
           var genesisMeter = new GenesisMeter();
-          _logger.Info(string.Format("Try to setup meter at slot {0}", num));
-          genesisMeter.SetupFromConfigFile(num, true);
+          _logger.Info(string.Format("Try to setup meter at slot {0}", slot));
+          genesisMeter.SetupFromConfigFile(slot, true);
           batch.AddMeter(genesisMeter);
         }
         catch (Exception ex)
         {
-          slotStatus[getSlotIndex(num)] = "None";
-          exs[getSlotIndex(num)] = ex;
-          _logger.Error(ex, string.Format("failed to setup slot setup task at slot {0}", num));
+          slotStatus[getSlotIndex(slot)] = "None";
+          slotErrors[getSlotIndex(slot)] = ex;
+          _logger.Error(ex, string.Format("failed to setup slot setup task at slot {0}", slot));
         }
       }
       // This first redraw shows only slots whose setup failed; the rest stay "None" until the slot
@@ -244,7 +243,7 @@ namespace PelmeZa
               {
                 _logger.Error(ex, string.Format("failed to setup meter at slot {0}", searchSlot.Slot));
                 slotStatus[getSlotIndex(searchSlot.Slot)] = "None";
-                exs[getSlotIndex(searchSlot.Slot)] = ex;
+                slotErrors[getSlotIndex(searchSlot.Slot)] = ex;
               }
             } );
             list.Add(item);
@@ -252,7 +251,7 @@ namespace PelmeZa
           catch (Exception ex2)
           {
             slotStatus[getSlotIndex(searchSlot.Slot)] = "None";
-            exs[getSlotIndex(searchSlot.Slot)] = ex2;
+            slotErrors[getSlotIndex(searchSlot.Slot)] = ex2;
             _logger.Error(ex2, string.Format("failed to start slot setup task at slot {0}", searchSlot.Slot));
           }
         }
@@ -340,14 +339,13 @@ namespace PelmeZa
       catch (Exception ex)
       {
         _logger.Error(ex, string.Format("failed to search pcbid at slot {0}", slot));
-        exs[getSlotIndex(slot)] = ex;
+        slotErrors[getSlotIndex(slot)] = ex;
       }
       finally
       {
-        // batch is read into a local before the null test; search sets batch to null once all slot
-        // tasks have finished, and btnTake_Click can dispose it.
-        object obj = batch;
-        if (obj != null)
+        // search sets batch to null once all slot tasks have finished, and btnTake_Click can
+        // dispose it.
+        if (batch != null)
         {
           batch.RemoveMeter(newTryMeter);
         }
@@ -462,7 +460,7 @@ namespace PelmeZa
       ResumeLayout(false);
     }
 
-    private Exception[] exs;
+    private Exception[] slotErrors;
 
     private int[] slots;
 
