@@ -333,18 +333,18 @@ namespace PelmeZa
                 if ((bool)Preadjustment)
                 {
                     this.lblPreadjustment.BackColor = this.DoneColor;
-                    this.ToolTip1.SetToolTip((Control)this.lblPreadjustment, "Ein erfolgreiches Preadjustment gefunden Zähler kann geprüft werden");
+                    this.ToolTip1.SetToolTip(this.lblPreadjustment, "Ein erfolgreiches Preadjustment gefunden Zähler kann geprüft werden");
                 }
                 else
                 {
                     this.lblPreadjustment.BackColor = this.ErrorColor;
-                    this.ToolTip1.SetToolTip((Control)this.lblPreadjustment, "Preadjustment nicht erfolgreich");
+                    this.ToolTip1.SetToolTip(this.lblPreadjustment, "Preadjustment nicht erfolgreich");
                 }
             }
             else
             {
                 this.lblPreadjustment.BackColor = this.NonColor;
-                this.ToolTip1.SetToolTip((Control)this.lblPreadjustment, "Kein Preadjustment für diesen Zähler gefunden");
+                this.ToolTip1.SetToolTip(this.lblPreadjustment, "Kein Preadjustment für diesen Zähler gefunden");
             }
             lblLut.Text = LastLUT;
         }
@@ -355,7 +355,7 @@ namespace PelmeZa
             // Runs in parallel with the login in Start. Its properties are filled whenever the
             // service answers, so they may still hold the previous meter's values while login
             // runs.
-            Task tsk = new Task(() =>
+            Task task = new Task(() =>
             {
                 int pcbId = 0;
                 // A PCB ID that is not numeric skips the service call and clears the preadjustment
@@ -365,28 +365,28 @@ namespace PelmeZa
                     // The service answers with a string array: 0 serial number, 1 order, 2 radio
                     // address, 3 customer serial, 4 calibration run, 5 last bench state, 6 meter
                     // size. When the serial number is not empty, at least seven entries are read.
-                    var rval = Newtonsoft.Json.JsonConvert.DeserializeObject<string[]>(LocalWebRequest.GetRequest(ServiceUrls.MeterInfoForTestBench() + PcbId));
-                    SerialNumber = rval[0];
+                    var meterInfo = Newtonsoft.Json.JsonConvert.DeserializeObject<string[]>(LocalWebRequest.GetRequest(ServiceUrls.MeterInfoForTestBench() + PcbId));
+                    SerialNumber = meterInfo[0];
                     if (!string.IsNullOrEmpty(SerialNumber))
                     {
-                        OrderNumber = rval[1];
-                        RadioAdress = rval[2];
-                        CustomerSerialNr = rval[3];
-                        CalibrationRun = rval[4];
+                        OrderNumber = meterInfo[1];
+                        RadioAdress = meterInfo[2];
+                        CustomerSerialNr = meterInfo[3];
+                        CalibrationRun = meterInfo[4];
                         LastTestBechState = 0;
                         bool? Preadjustment = null;
                         bool? FlowTest = null;
-                        if (!string.IsNullOrEmpty(rval[5]))
+                        if (!string.IsNullOrEmpty(meterInfo[5]))
                         {
                             int iBechState = 0;
-                            int.TryParse(rval[5], out iBechState);
+                            int.TryParse(meterInfo[5], out iBechState);
                             LastTestBechState = iBechState;
                         }
 
-                        if (!string.IsNullOrEmpty(rval[6]))
+                        if (!string.IsNullOrEmpty(meterInfo[6]))
                         {
                             int iMetersize = 0;
-                            int.TryParse(rval[6], out iMetersize);
+                            int.TryParse(meterInfo[6], out iMetersize);
                             Metersize = MeterSizeConverter.ConvertToMeter(iMetersize);
                         }
 
@@ -421,7 +421,7 @@ namespace PelmeZa
                     setMeterInfo("-", false, false);
                 }
             });
-            tsk.Start();
+            task.Start();
         }
 
         public void LedOff()
@@ -443,7 +443,6 @@ namespace PelmeZa
                         CancellationToken CT = this.CancellationTokenSource.Token;
                         try
                         {
-                            new DefaultSettings();
                             meter.SetupFromConfigFile(this.meterSlot, false, true, true);
                             meterbatch.AddMeter(meter);
                             changeCurrentSlotState(TaskState.SetPcbId);
@@ -552,7 +551,6 @@ namespace PelmeZa
                             LastLUT = "-";
                             try
                             {
-                                new DefaultSettings();
                                 meter.SetupFromConfigFile(this.meterSlot, false, true, true);
                                 meterbatch.AddMeter(meter);
                                 changeCurrentSlotState(TaskState.SetPcbId);
@@ -689,9 +687,9 @@ namespace PelmeZa
                                                 // NotStarted from the reset.
                                                 if (PathRecords.Any())
                                                 {
-                                                    Path1State = NewMethod(Path1State, PathRecords.Where(c => c.Channel == 1).ToList());
-                                                    Path2State = NewMethod(Path2State, PathRecords.Where(c => c.Channel == 2).ToList());
-                                                    Path3State = NewMethod(Path3State, PathRecords.Where(c => c.Channel == 3).ToList());
+                                                    Path1State = JudgePathRecords(Path1State, PathRecords.Where(c => c.Channel == 1).ToList());
+                                                    Path2State = JudgePathRecords(Path2State, PathRecords.Where(c => c.Channel == 2).ToList());
+                                                    Path3State = JudgePathRecords(Path3State, PathRecords.Where(c => c.Channel == 3).ToList());
                                                 }
                                             }
                                             LoopCount--;
@@ -781,7 +779,7 @@ namespace PelmeZa
         /// Classifies one channel's records by Validation, where 0 counts as valid. An empty list
         /// gives NoRecords, and any mix of valid and invalid gives Mixed.
         /// </summary>
-        private MeterReadyResults NewMethod(MeterReadyResults oldstate, List<CalibrationRecord> records)
+        private MeterReadyResults JudgePathRecords(MeterReadyResults oldstate, List<CalibrationRecord> records)
         {
             if (records.Any())
             {
@@ -848,15 +846,15 @@ namespace PelmeZa
         {
             if (isBusy == true)
             {
-                var tmp = new List<Label> { lblLogin, lblLed, lblDataOverall, lblDataDisplay, lblDataP1, lblDataP2, lblDataP3 };
+                var labels = new List<Label> { lblLogin, lblLed, lblDataOverall, lblDataDisplay, lblDataP1, lblDataP2, lblDataP3 };
                 if (Light == true)
                 {
-                    tmp.Where(a => a.BackColor == CurrentColor).ToList().ForEach(a => { a.BackColor = alterColor; });
+                    labels.Where(a => a.BackColor == CurrentColor).ToList().ForEach(a => { a.BackColor = alterColor; });
                     Light = false;
                 }
                 else
                 {
-                    tmp.Where(a => a.BackColor == alterColor).ToList().ForEach(a => { a.BackColor = CurrentColor; });
+                    labels.Where(a => a.BackColor == alterColor).ToList().ForEach(a => { a.BackColor = CurrentColor; });
                     Light = true;
                 }
             }
@@ -872,7 +870,7 @@ namespace PelmeZa
 
         }
 
-        private void ctlMeterReady_Load(object sender, EventArgs e)
+        private void ctlCRdy_Load(object sender, EventArgs e)
         {
 
         }
@@ -901,7 +899,7 @@ namespace PelmeZa
         {
         }
 
-        private void ctlEasyMeterRdy_MouseLeave(object sender, EventArgs e)
+        private void ctlCRdy_MouseLeave(object sender, EventArgs e)
         {
         }
 
@@ -922,7 +920,7 @@ namespace PelmeZa
             base.Dispose(disposing);
         }
 
-        private void ctlEasyMeterRdy_MouseEnter(object sender, EventArgs e)
+        private void ctlCRdy_MouseEnter(object sender, EventArgs e)
         {
         }
 
@@ -1119,9 +1117,9 @@ namespace PelmeZa
             this.Controls.Add(this.lblLogin);
             this.Name = "ctlCRdy";
             this.Size = new Size(350, 45);
-            this.Load += new EventHandler(this.ctlMeterReady_Load);
-            this.MouseEnter += new EventHandler(this.ctlEasyMeterRdy_MouseEnter);
-            this.MouseLeave += new EventHandler(this.ctlEasyMeterRdy_MouseLeave);
+            this.Load += new EventHandler(this.ctlCRdy_Load);
+            this.MouseEnter += new EventHandler(this.ctlCRdy_MouseEnter);
+            this.MouseLeave += new EventHandler(this.ctlCRdy_MouseLeave);
             this.ResumeLayout(false);
             this.PerformLayout();
         }

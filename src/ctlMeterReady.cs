@@ -79,7 +79,7 @@ namespace PelmeZa
         private GenesisMeter meter;
 
         public string PcbId = "-";
-        public MeterSize Metersize { get; set; } = (MeterSize)19;
+        public MeterSize Metersize { get; set; } = MeterSize.Meter250;
         private bool Light = false;
         private MeterBatch overallMeterBatch;
         public string OrderNumber { get; set; }
@@ -310,36 +310,36 @@ namespace PelmeZa
                     string result = LocalWebRequest.GetRequest(ServiceUrls.MeterInfoForTestBench() + PcbId);
                     // The reply must be a JSON string array with at least eight entries, because
                     // indexes 0 to 7 are read without a length check.
-                    string[] jres = JsonConvert.DeserializeObject<string[]>(result);
+                    string[] meterInfo = JsonConvert.DeserializeObject<string[]>(result);
 
-                    string sernr = jres[0];
+                    string sernr = meterInfo[0];
                     if (!string.IsNullOrEmpty(sernr))
                     {
-                        this.OrderNumber = jres[1];
-                        this.RadioAdress = jres[2];
-                        this.CustomerSerialNr = jres[3];
-                        this.CalibrationRun = jres[4];
+                        this.OrderNumber = meterInfo[1];
+                        this.RadioAdress = meterInfo[2];
+                        this.CustomerSerialNr = meterInfo[3];
+                        this.CalibrationRun = meterInfo[4];
                         this.LastTestBechState = 0;
 
                         bool? Preadjustment = null;
                         bool? FlowTest = null;
-                        if (!string.IsNullOrEmpty(jres[5])){
+                        if (!string.IsNullOrEmpty(meterInfo[5])){
                             // If the value cannot be parsed, TryParse gives 0, and that falls into
                             // the first band below.
-                            int.TryParse(jres[5], out int lastbechstate);
+                            int.TryParse(meterInfo[5], out int lastbechstate);
                             this.LastTestBechState = lastbechstate;
-                        };
+                        }
 
-                        if (!string.IsNullOrEmpty(jres[6]))
+                        if (!string.IsNullOrEmpty(meterInfo[6]))
                         {
-                            int.TryParse(jres[6], out int metersize);
+                            int.TryParse(meterInfo[6], out int metersize);
                             this.Metersize = MeterSizeConverter.ConvertToMeter(metersize);
                         }
                         // When both entries are present, this one wins over the converted size
                         // from index 6.
-                        if (!string.IsNullOrEmpty(jres[7]))
+                        if (!string.IsNullOrEmpty(meterInfo[7]))
                         {
-                            int.TryParse(jres[7], out int metersize);
+                            int.TryParse(meterInfo[7], out int metersize);
                             this.Metersize = (MeterSize)metersize;
                         }
 
@@ -435,7 +435,7 @@ namespace PelmeZa
 
                         if (string.IsNullOrEmpty(this.meter.PcbId))
                         {
-                            this.PcbId = this.meter.GetPcbId(); ;
+                            this.PcbId = this.meter.GetPcbId();
                         }
                         else
                         {
@@ -475,7 +475,7 @@ namespace PelmeZa
                              // Records arrive on the protocol's own thread, which is why
                              // thread-safe bags are used.
                              this.meter.StreamingProtocol.OnRecordIsDecoded += this.StreamingProtocol_OnRecordIsDecoded;
-                             this.meter.SyncStreamingBuffer((SyncMarkRecord)5);
+                             this.meter.SyncStreamingBuffer(SyncMarkRecord.TestMarkRecord);
 
 
 
@@ -534,9 +534,9 @@ namespace PelmeZa
                                      // earlier value, which is NotStarted from the reset above.
                                      if (this.PathRecords.Any())
                                      {
-                                         Path1State = NewMethod(Path1State, this.PathRecords.Where(c => c.Channel == 1).ToList());
-                                         Path2State = NewMethod(Path2State, this.PathRecords.Where(c => c.Channel == 2).ToList());
-                                         Path3State = NewMethod(Path3State, this.PathRecords.Where(c => c.Channel == 3).ToList());
+                                         Path1State = JudgePathRecords(Path1State, this.PathRecords.Where(c => c.Channel == 1).ToList());
+                                         Path2State = JudgePathRecords(Path2State, this.PathRecords.Where(c => c.Channel == 2).ToList());
+                                         Path3State = JudgePathRecords(Path3State, this.PathRecords.Where(c => c.Channel == 3).ToList());
                                      }
                                  }
                                  waitloops--;
@@ -622,7 +622,7 @@ namespace PelmeZa
         /// This judges one path from all its records seen so far. A record counts as valid only
         /// when its Validation is 0. The oldstate argument is not used.
         /// </summary>
-        private MeterReadyResults NewMethod(MeterReadyResults oldstate, List<CalibrationRecord> records)
+        private MeterReadyResults JudgePathRecords(MeterReadyResults oldstate, List<CalibrationRecord> records)
         {
             if (records.Any())
             {
