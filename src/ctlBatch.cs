@@ -790,7 +790,6 @@ namespace PelmeZa
                             updateCell("Status", meter.Slot, "-", Color.Gray);
                             continue;
                         }
-                        IMeter thisMeter = meter;
                         // null asks for the state across all channels; 0 restricts the query to
                         // the main channel.
                         int? channel = _checkAllChannels ? null : (int?)0;
@@ -817,7 +816,7 @@ namespace PelmeZa
                                 statusDescription = "nicht gestartet";
                                 break;
                         }
-                        updateCell("Status", thisMeter.Slot, statusDescription, color);
+                        updateCell("Status", meter.Slot, statusDescription, color);
                         var testTimeS = (double?)null;
                         // The reference time is passed only in flying start/stop mode; otherwise
                         // the meter gets null.
@@ -832,11 +831,11 @@ namespace PelmeZa
                             {
                                 if (_checkAllChannels) //check all channels force to check all, because meter is remote controlled with flying changeover DR#I192230060
                                 {
-                                    listOfResults = thisMeter.GetAllMeasurementResults(this.CurrentRefVolume, testTimeS, true);
+                                    listOfResults = meter.GetAllMeasurementResults(this.CurrentRefVolume, testTimeS, true);
                                 }
                                 else
                                 {
-                                    listOfResults.Add(thisMeter.GetMainMeasurementResult(this.CurrentRefVolume, testTimeS, true));
+                                    listOfResults.Add(meter.GetMainMeasurementResult(this.CurrentRefVolume, testTimeS, true));
                                 }
 
 
@@ -845,11 +844,11 @@ namespace PelmeZa
                             {
                                 if (_checkAllChannels)
                                 {
-                                    listOfResults = thisMeter.GetAllMeasurementResults(this.CurrentRefVolume, testTimeS, false);
+                                    listOfResults = meter.GetAllMeasurementResults(this.CurrentRefVolume, testTimeS, false);
                                 }
                                 else
                                 {
-                                    listOfResults.Add(thisMeter.GetMainMeasurementResult(this.CurrentRefVolume, testTimeS, false));
+                                    listOfResults.Add(meter.GetMainMeasurementResult(this.CurrentRefVolume, testTimeS, false));
                                 }
 
                             }
@@ -867,19 +866,19 @@ namespace PelmeZa
                                     {
                                         prefixChannelText = $"Pfad {result.Channel} ";
                                     }
-                                    updateCell($"{prefixChannelText}Druchfluss [m³/h]", thisMeter.Slot, result.DutFlowRateCmPh ?? 0, 4);
+                                    updateCell($"{prefixChannelText}Druchfluss [m³/h]", meter.Slot, result.DutFlowRateCmPh ?? 0, 4);
                                     // The volume is shown as an absolute value, so reverse flow
                                     // also appears positive.
-                                    updateCell($"{prefixChannelText}Volumen [m³]", thisMeter.Slot, Math.Abs(result.DutVolumeCm), 4);
-                                    updateCell($"{prefixChannelText}Zeit [S]", thisMeter.Slot, result.DutTimeS, 2);
+                                    updateCell($"{prefixChannelText}Volumen [m³]", meter.Slot, Math.Abs(result.DutVolumeCm), 4);
+                                    updateCell($"{prefixChannelText}Zeit [S]", meter.Slot, result.DutTimeS, 2);
                                     if (result.DeviationDutToRefPer != null)
                                     {
-                                        updateCell($"{prefixChannelText}Fehler [%]", thisMeter.Slot, result.DeviationDutToRefPer.Value, 2
-                                          , getErrorColor(result.DeviationDutToRefPer.Value, thisMeter.Slot));
+                                        updateCell($"{prefixChannelText}Fehler [%]", meter.Slot, result.DeviationDutToRefPer.Value, 2
+                                          , getErrorColor(result.DeviationDutToRefPer.Value, meter.Slot));
                                         // it was an important issue to have correct connection of the result and way to proceed the caller (see NAK154034) 
                                         if (result.Channel == 0)
                                         {
-                                            this._logger.Info($"CurrentDeviation on  {thisMeter.Slot} =  {result.DeviationDutToRefPer.Value}%" +
+                                            this._logger.Info($"CurrentDeviation on  {meter.Slot} =  {result.DeviationDutToRefPer.Value}%" +
                                             $" (DutFlow:{result.DutFlowRateCmPh}, CurrentRefVolume: {this.CurrentRefVolume}, testTime: {testTimeS})");
                                         }
                                     }
@@ -888,8 +887,8 @@ namespace PelmeZa
                                         // A missing deviation shows "NaN" and is coloured as a 100
                                         // % error, which is LightYellow unless the slot's frame
                                         // exceeds 100.
-                                        updateCell($"{prefixChannelText}Fehler [%]", thisMeter.Slot, "NaN",
-                                            getErrorColor(100, thisMeter.Slot));
+                                        updateCell($"{prefixChannelText}Fehler [%]", meter.Slot, "NaN",
+                                            getErrorColor(100, meter.Slot));
                                     }
                                 }
                             }
@@ -1341,8 +1340,8 @@ namespace PelmeZa
                 Task.Factory.StartNew(new Action(() => {
                     // First throws inside the task if the slot is absent; the exception stays in
                     // the task and the busy overlay is still cleared.
-                    var traget = this.batch.ListOfMeters.First(a => a.Slot == slot);
-                    this.batch.RemoveMeter(traget);
+                    var meter = this.batch.ListOfMeters.First(a => a.Slot == slot);
+                    this.batch.RemoveMeter(meter);
                 })).ContinueWith((a) => { this.setBusy(false); });
             }
             catch (Exception ex)
@@ -1398,26 +1397,26 @@ namespace PelmeZa
             // MeterDone only starts its task, so the lines below run while that task is still
             // working.
             this.MeterDone(slot, Succeed);
-            var granMeter = Meter as GenesisMeter;
-            if (!(granMeter is null))
+            var genesisMeter = Meter as GenesisMeter;
+            if (!(genesisMeter is null))
             {
-                this.slotLut[slot] = granMeter.LutCrc;
+                this.slotLut[slot] = genesisMeter.LutCrc;
                 try
                 {
                     // The response is a JSON string array. Only a non-empty element 0 leads to
                     // element 4 being checked. An array shorter than five entries throws, and the
                     // exception is rethrown below.
-                    var isMember = JsonConvert.DeserializeObject<string[]>(LocalWebRequest.GetRequest(ServiceUrls.MeterInfoForTestBench() + granMeter.PcbId));
-                    if (!string.IsNullOrEmpty(isMember[0]))
+                    var meterInfo = JsonConvert.DeserializeObject<string[]>(LocalWebRequest.GetRequest(ServiceUrls.MeterInfoForTestBench() + genesisMeter.PcbId));
+                    if (!string.IsNullOrEmpty(meterInfo[0]))
                     {
                         // The flag is whether parsing succeeds, not the parsed value, so any
                         // integer, 0 included, counts as preadjusted.
-                        this.slotPreadjustment[slot] = int.TryParse(isMember[4], out int isAdj);
+                        this.slotPreadjustment[slot] = int.TryParse(meterInfo[4], out _);
                     }
                 }
                 catch (Exception ex)
                 {
-                    this._logger.Error(ex, "error at meter done web request (PcbId=" + granMeter.PcbId);
+                    this._logger.Error(ex, "error at meter done web request (PcbId=" + genesisMeter.PcbId);
                     // The exception goes on to the host after slotLut has already been set.
                     throw;
                 }
@@ -1495,8 +1494,8 @@ namespace PelmeZa
                                 genesis.Login();
                             }
                             Meter.SetProcessState(MeterIsDone, true);
-                            genesis.WriteRegister(Register.Genesisflow.SampleRate, (Int32)2);
-                            genesis.WriteRegister(Register.Genesisflow.LedMode, (Int32)0);
+                            genesis.WriteRegister(Register.Genesisflow.SampleRate, 2);
+                            genesis.WriteRegister(Register.Genesisflow.LedMode, 0);
                             Meter.WriteLog($"MeterIsDone {MeterIsDone} {genesis.LutCrc}");
                         }
                         catch (Exception ex)
@@ -1668,17 +1667,17 @@ namespace PelmeZa
                                 {
                                     try
                                     {
-                                        var wMsr = ((GenesisMeter)meter).GetMainMeasurementResult();
+                                        var mainResult = ((GenesisMeter)meter).GetMainMeasurementResult();
                                         // Progress means the start and stop records differ. That
                                         // slot then stops its measurement and leaves the list.
-                                        if (wMsr.DutStartRecord.GetVolumeCm() != wMsr.DutStopRecord.GetVolumeCm())
+                                        if (mainResult.DutStartRecord.GetVolumeCm() != mainResult.DutStopRecord.GetVolumeCm())
                                         {
-                                            _logger.Info($" Meter {meter.Slot} Meter has progress {wMsr.DutVolumeCm}");
+                                            _logger.Info($" Meter {meter.Slot} Meter has progress {mainResult.DutVolumeCm}");
                                             var gm = (GenesisMeter)meter;
                                             gm.StopMeasurement();
                                             slotsToCheck.Remove(meter.Slot);
                                         }
-                                        _logger.Info($" Meter {meter.Slot} display frozen {wMsr.DutVolumeCm} ccm; loops left {numRetry} s");
+                                        _logger.Info($" Meter {meter.Slot} display frozen {mainResult.DutVolumeCm} ccm; loops left {numRetry} s");
                                     }
                                     catch (Exception appex)
                                     {
@@ -1703,10 +1702,10 @@ namespace PelmeZa
                     // Slots without progress are only logged; preparation still returns true.
                     if (slotsToCheck.Any())
                     {
-                        foreach (var slotText in slotsToCheck)
+                        foreach (var slot in slotsToCheck)
                         {
 
-                            this._logger.Warn($"Slot {slotText} has no progress");
+                            this._logger.Warn($"Slot {slot} has no progress");
                         }
                     }
                     else
@@ -1921,7 +1920,7 @@ namespace PelmeZa
                         // until the measurement is Completed.
                         if (genMeter.AllChannelsRequired)
                         {
-                            if (((GenesisMeter)curmeter).GetMeasurementState() != Jaltelio.Common.Metrology.Measurements.Consts.MeasurementStates.Completed)
+                            if (genMeter.GetMeasurementState() != MeasurementStates.Completed)
                             {
                                 return null;
                             }
@@ -2099,12 +2098,12 @@ namespace PelmeZa
         private void btnPlus01_Click(object sender, EventArgs e)
         {
             // Each change raises nudFactor_ValueChanged, which writes the value to every slot.
-            this.nudFactor.Value += (decimal)0.1;
+            this.nudFactor.Value += 0.1m;
         }
 
         private void btnMinus01_Click(object sender, EventArgs e)
         {
-            this.nudFactor.Value -= (decimal)0.1;
+            this.nudFactor.Value -= 0.1m;
         }
 
         private void btnMinus1_Click(object sender, EventArgs e)
@@ -2162,8 +2161,7 @@ namespace PelmeZa
                 taskList.ForEach(ct => { ct.Start(); });
                 // The wait runs in its own task, so the calling thread returns at once.
                 var customTask = new Task(() => {
-                    var allCalse = taskList.ToArray();
-                    Task.WaitAll(allCalse);
+                    Task.WaitAll(taskList.ToArray());
                     var returnResult = true;
                     foreach (var item in taskList)
                     {
@@ -2354,8 +2352,7 @@ namespace PelmeZa
             taskList.ForEach(ct => { ct.Start(); });
             if(taskList.Count>0)
             {
-                var allCalse = taskList.ToArray();
-                Task.WaitAll(allCalse);
+                Task.WaitAll(taskList.ToArray());
             }
             return Assembly.GetExecutingAssembly().GetName().Version.ToString();
         }
@@ -2369,10 +2366,10 @@ namespace PelmeZa
             {
                 vbContainer = JsonConvert.DeserializeObject<TestSetupContainer>(vbConString);
             }
-            if (vbContainer is TestSetupContainer vbContArr)
+            if (vbContainer is TestSetupContainer container)
             {
                 _logger.Info($"SetTestSetupContainer ({vbContainer.ToString()}) ");
-                TestSetupContainer = vbContArr;
+                TestSetupContainer = container;
                 // This state is only a marker; the state machine starts no work for it.
                 this._currentState = BatchState.TestContainerIsReady;
             }
