@@ -96,7 +96,7 @@ namespace PelmeZa
                     MessageBox.Show("FATAL Ctor "+ex.Message);
             }
         }
-        private void ctlAdjustmentWrapper_Load(object sender, EventArgs e)
+        private void PreAdjWr_Load(object sender, EventArgs e)
         {
 
         }
@@ -154,7 +154,7 @@ namespace PelmeZa
             var path = Path.Combine(Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData), "Genesis", "SerialConfig.json");
             if (!File.Exists(path))
             {
-                path = Path.Combine("SerialConfig.json");
+                path = "SerialConfig.json";
                 if (!File.Exists(path))
                     return false;
             }
@@ -193,11 +193,9 @@ namespace PelmeZa
                 // Three measuring paths are used when all channels are required, otherwise one.
                 int numberOfPaths = TestsetuptContainer.AllChanelsRequired ? 3 : 1;
                 _logger.Info($"PrepareAction [numberOfPaths  = {numberOfPaths},slotCount  = {slotCount},cultureStr  = {cultureStr}, size = {TestsetuptContainer.MeterSize}]");
-                List<int> Meters = new List<int>();
-                List<int> TempMeters = new List<int>();
                 // The return value is ignored. With no config file, both lists stay empty and the
                 // settings are built with no meters.
-                loadTempMetersConfig(out Meters, out TempMeters);
+                loadTempMetersConfig(out List<int> Meters, out List<int> TempMeters);
                 var parameter = new PreAdjustmentSettingsContainer(numberOfPaths, Meters.ToArray(), cultureStr,
 
                                                  TempMeters.ToArray(), TestsetuptContainer.MeterSize,
@@ -330,7 +328,7 @@ namespace PelmeZa
                                     magFluxMeter.Login();
                                     magFluxMeter.SerialNumber = MeterSettings.SerialNr;
                                     batch.AddMeter(magFluxMeter);
-                                    ((MagFluxMeter)magFluxMeter).InitCalibration();
+                                    magFluxMeter.InitCalibration();
                                 }
                             }
                             catch (Exception ex)
@@ -503,17 +501,17 @@ namespace PelmeZa
                 sb.AppendLine($"AllChanelsRequired={container.AllChanelsRequired}");
                 sb.AppendLine($"ProductionMode={container.ProductionMode}");
                 
-                foreach (var container1 in container.meterTestSettings)
+                foreach (var slotSettings in container.meterTestSettings)
                 {
-                    if (container1 != null)
+                    if (slotSettings != null)
                     {
-                        sb.AppendLine($"Slot={container1.Slot}");
-                        sb.AppendLine($"SerialNr={container1.SerialNr}");
-                        sb.AppendLine($"FlowTesting={container1.FlowTesting}");
-                        sb.AppendLine($"PreAdjustment={container1.PreAdjustment}");
-                        sb.AppendLine($"FlowAdjustment={container1.FlowAdjustment}");
-                        sb.AppendLine($"FlowAdjustmentTarget={container1.FlowAdjustmentTarget}");
-                        sb.AppendLine($"meterType={container1.meterType}");
+                        sb.AppendLine($"Slot={slotSettings.Slot}");
+                        sb.AppendLine($"SerialNr={slotSettings.SerialNr}");
+                        sb.AppendLine($"FlowTesting={slotSettings.FlowTesting}");
+                        sb.AppendLine($"PreAdjustment={slotSettings.PreAdjustment}");
+                        sb.AppendLine($"FlowAdjustment={slotSettings.FlowAdjustment}");
+                        sb.AppendLine($"FlowAdjustmentTarget={slotSettings.FlowAdjustmentTarget}");
+                        sb.AppendLine($"meterType={slotSettings.meterType}");
                     }
                 }
                 _logger.Info($"SetTestSetupContainer ({sb}) ");
@@ -533,7 +531,7 @@ namespace PelmeZa
             this.AutoScaleMode = AutoScaleMode.Font;
             Name = "PreAdjWr";
             Size = new Size(976, 658);
-            Load += new EventHandler(ctlAdjustmentWrapper_Load);
+            Load += new EventHandler(PreAdjWr_Load);
             ResumeLayout(false);
         }
 
