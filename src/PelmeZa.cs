@@ -103,12 +103,12 @@ namespace PelmeZa
 
 		public void AddMeter(int slotNr, uint address, string serialNr)
 		{
-			var x = new Meter(slotNr, address, serialNr);
+			var newMeter = new Meter(slotNr, address, serialNr);
 			// A second call for the same slot replaces the earlier entry, so each slot holds at
 			// most one meter.
-			var y = meters.AddOrUpdate(slotNr, x, (slot,meter) => 
+			meters.AddOrUpdate(slotNr, newMeter, (slot,meter) => 
 			{
-				return x;
+				return newMeter;
 			});
 			UpdateComponent();
 		}

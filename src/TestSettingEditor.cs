@@ -64,18 +64,14 @@ namespace PelmeZa
             cbMetersize.Items.Clear();
             foreach (OrderData.MeterSize c in Enum.GetValues(typeof(OrderData.MeterSize)))
                 cbMetersize.Items.Add(c);
-            OrderData.MeterSize metersize = OrderData.MeterSize.LND_2_5;
-            OrderData.MeterSize x = mainSettingContainer.MeterSize;
-            metersize = mainSettingContainer.MeterSize;
+            OrderData.MeterSize metersize = mainSettingContainer.MeterSize;
             // The items must be filled before this assignment; SelectedItem only selects a value
             // equal to one already in Items.
             cbMetersize.SelectedItem = metersize;
             cbTempSource.Items.Clear();
             foreach (TempSouceType c in Enum.GetValues(typeof(TempSouceType)))
                 cbTempSource.Items.Add(c);
-            TempSouceType tempSouce = TempSouceType.ManualInput;
-            TempSouceType x2 = mainSettingContainer.TempSouce;
-            tempSouce = mainSettingContainer.TempSouce;
+            TempSouceType tempSouce = mainSettingContainer.TempSouce;
             // Like the meter size, this selects an entry only after the list holds every
             // TempSouceType value.
             cbTempSource.SelectedItem = tempSouce;

@@ -21,7 +21,7 @@ namespace PelmeZa.DataPackage
 
 
         /// <summary>
-        /// The results array has 10 entries, while TstContHlp creates 12 settings entries.
+        /// The results array has 10 entries, while TstContHlp creates 13 settings entries.
         /// meterTestSettings starts as null.
         /// </summary>
         public TestSetupContainer()
